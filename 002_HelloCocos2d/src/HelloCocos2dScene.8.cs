@@ -5,8 +5,6 @@ using cocos2d;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 using HelloCocos2d;
 
 namespace HelloCocos2d
