@@ -51,11 +51,7 @@ namespace HelloCocos2d
             soundbPos = makePoint(0, (int) (-size.height * 0.283));
             helpPos = makePoint(size.width * 0.814453125, size.height * 0.098333);
     
-            // This test catches every width except 800, including 480, 854, 320, 1280 and the
-            // rest. Because of that, the more specific branches below can only run for a width of
-            // 800, and the 800 branch never sets the 854 values. To reach a later branch, this
-            // condition has to be narrowed first.
-            if (size.width != 800)
+            if (size.width == 1280 && size.height == 720)
             {
                 resources = "1280x720/";
                 additionalClouds = true;

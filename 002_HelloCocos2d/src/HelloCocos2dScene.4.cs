@@ -194,6 +194,8 @@ namespace HelloCocos2d
             // name once it passes validation.
             nameLabel = CCLabelBMFont.labelWithString(gettoken(points), resources + "deb");
             nameLabel.position = makePoint(gameoverbg.contentSize.width / 2, gameoverbg.contentSize.height / 2);
+            // Tag 114 is how ccTouchEnded finds the name label that opens the text entry.
+            nameLabel.tag = 114;
             CCMenu menu = CCMenu.menuWithItems(okItemG, pCloseItemG);
             menu.position = new CCPoint(gameoverbg.contentSize.width / 2, gameoverbg.contentSize.height / 2);
             gameoverbg.addChild(menu);

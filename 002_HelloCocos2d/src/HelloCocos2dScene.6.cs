@@ -430,10 +430,12 @@ namespace HelloCocos2d
             }
             if (gameLoaded)
             {
-                // closeGameOver does not return, so the same key press can go on to act on
-                // whatever screen lies underneath.
+                // Closing the game over panel starts a new board; the key press ends there.
                 if (this.children.Contains(gameoverbg))
+                {
                     closeGameOver(null);
+                    return;
+                }
 
                 if (this.children.Contains(nocashbg))
                 {

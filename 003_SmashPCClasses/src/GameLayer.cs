@@ -941,12 +941,11 @@ namespace SmashPC.Classes
         {
             sptHand_up.position = new CCPoint(this.iPcAddX + 30 - 67, 338 + iPcAddY);
             sptHand_up.visible = false;
-            // Three taps per texture: 1-3 give 18, then 4-6 give 20, up to 22-24 giving 26; slot
-            // 19 is not used here. Example: tap 10 gives 22. At 25 the top is hidden, so nothing
-            // matches.
+            // Three taps per texture: 1-3 give 19, then 4-6 give 20, up to 22-24 giving 26.
+            // Example: tap 10 gives 22. At 25 the top is hidden, so nothing matches.
             if (boxupindex > 0 && boxupindex <= 3)
             {
-                sptBoxup.Texture = MenuScene.sptTextureArray.ElementAt<CCTexture2D>(18);
+                sptBoxup.Texture = MenuScene.sptTextureArray.ElementAt<CCTexture2D>(19);
 
             }
             if (boxupindex > 3 && boxupindex <= 6)
