@@ -44,16 +44,28 @@ static class Cocos
         Ended(t);
     }
 
-    public static CCPoint Centre(CCNode node)
-    {
-        CCPoint o = node.worldOrigin();
-        return new CCPoint(o.x + node.contentSize.width * node.scale / 2, o.y + node.contentSize.height * node.scale / 2);
-    }
-
+    /// <summary>Taps a point of the node that no earlier item of its menu covers, as a finger would pick.</summary>
     public static void Tap(CCNode node)
     {
-        CCPoint c = Centre(node);
-        Tap(c.x, c.y);
+        CCPoint o = node.worldOrigin();
+        float w = node.contentSize.width * node.scale, h = node.contentSize.height * node.scale;
+        CCRect box = node.boundingBox();
+        List<CCRect> earlier = node.parent.children.TakeWhile(c => c != node).OfType<CCMenuItem>()
+            .Where(c => c.visible && c.Enabled).Select(c => c.boundingBox()).ToList();
+        float[] fractions = { 0.5f, 0.1f, 0.3f, 0.7f, 0.9f };
+        foreach (float fy in fractions)
+        {
+            foreach (float fx in fractions)
+            {
+                CCPoint local = new CCPoint(box.origin.x + fx * w, box.origin.y + fy * h);
+                if (!earlier.Any(r => CCRect.CCRectContainsPoint(r, local)))
+                {
+                    Tap(o.x + fx * w, o.y + fy * h);
+                    return;
+                }
+            }
+        }
+        throw new InvalidOperationException("no free point on the node");
     }
 
     public static string Texture(CCNode sprite) => ((CCSprite)sprite).Texture.Name;
