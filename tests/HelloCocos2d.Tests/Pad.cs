@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 
 /// <summary>
 /// A game pad for a machine without one: an SDL virtual game controller in this process, which
@@ -10,6 +11,7 @@ using Microsoft.Xna.Framework;
 sealed class Pad : IDisposable
 {
     const string Sdl = "libSDL2-2.0.so.0";
+    [DllImport(Sdl)] static extern int SDL_NumJoysticks();
     [DllImport(Sdl)] static extern bool SDL_SetHint(string name, string value);
     [DllImport(Sdl)] static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
     [DllImport(Sdl)] static extern int SDL_JoystickDetachVirtual(int deviceIndex);
@@ -30,13 +32,22 @@ sealed class Pad : IDisposable
         index = SDL_JoystickAttachVirtual(1, 6, 15, 0);
         joystick = SDL_JoystickOpen(index);
         Pump();
+
     }
 
-    /// <summary>Lets the game's platform read SDL's events, as its run loop does each frame.</summary>
+    /// <summary>
+    /// Lets the game's platform read SDL's events, as its run loop does each frame. A pad event
+    /// left over from an earlier game in this process can make MonoGame drop the pad; it is then
+    /// added again, as MonoGame does when a pad is plugged in.
+    /// </summary>
     public void Pump()
     {
         object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
         platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(platform, null);
+        if (!GamePad.GetState(PlayerIndex.One).IsConnected && SDL_NumJoysticks() > index)
+        {
+            typeof(GamePad).GetMethod("AddDevice", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { index });
+        }
     }
 
     public void Set(int button, bool down)
