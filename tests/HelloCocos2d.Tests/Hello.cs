@@ -55,6 +55,10 @@ sealed class Hello : IDisposable
         pad.Dispose();
         CCDirector.sharedDirector().end();
         Game.Dispose();
+        // What the game left to finalizers goes now, before SDL starts again for the next game:
+        // a late finalizer would close SDL objects of the next one.
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
         Guide.IsTrialMode = true;
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
@@ -11,13 +12,13 @@ using Microsoft.Xna.Framework.Input;
 sealed class Pad : IDisposable
 {
     const string Sdl = "libSDL2-2.0.so.0";
-    [DllImport(Sdl)] static extern int SDL_NumJoysticks();
     [DllImport(Sdl)] static extern bool SDL_SetHint(string name, string value);
     [DllImport(Sdl)] static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
     [DllImport(Sdl)] static extern int SDL_JoystickDetachVirtual(int deviceIndex);
     [DllImport(Sdl)] static extern IntPtr SDL_JoystickOpen(int deviceIndex);
     [DllImport(Sdl)] static extern void SDL_JoystickClose(IntPtr joystick);
     [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
+    [DllImport(Sdl)] static extern byte SDL_JoystickGetButton(IntPtr joystick, int button);
 
     public const int A = 0, B = 1, Back = 4, Start = 6;
     readonly Game game;
@@ -27,39 +28,42 @@ sealed class Pad : IDisposable
     public Pad(Game game)
     {
         this.game = game;
-        // The virtual display gives the window no keyboard focus, and SDL drops pad presses without it.
+        // The game's window is never shown here, and SDL drops pad presses for a window without focus.
         SDL_SetHint("SDL_JOYSTICK_ALLOW_BACKGROUND_EVENTS", "1");
         index = SDL_JoystickAttachVirtual(1, 6, 15, 0);
         joystick = SDL_JoystickOpen(index);
-        Pump();
-
+        PumpUntil(() => GamePad.GetState(PlayerIndex.One).IsConnected);
     }
 
-    /// <summary>
-    /// Lets the game's platform read SDL's events, as its run loop does each frame. A pad event
-    /// left over from an earlier game in this process can make MonoGame drop the pad; it is then
-    /// added again, as MonoGame does when a pad is plugged in.
-    /// </summary>
-    public void Pump()
+    /// <summary>Lets the game's platform read SDL's events, as its run loop does each frame, until SDL and MonoGame have caught up.</summary>
+    void PumpUntil(Func<bool> done)
     {
         object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
-        platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(platform, null);
-        if (!GamePad.GetState(PlayerIndex.One).IsConnected && SDL_NumJoysticks() > index)
+        MethodInfo runLoop = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
+        for (int tries = 0; tries < 100; tries++)
         {
-            typeof(GamePad).GetMethod("AddDevice", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { index });
+            runLoop.Invoke(platform, null);
+            if (done())
+            {
+                return;
+            }
+            Thread.Sleep(5);
         }
+        throw new TimeoutException("the virtual pad did not come through");
     }
 
     public void Set(int button, bool down)
     {
-        SDL_JoystickSetVirtualButton(joystick, button, (byte)(down ? 1 : 0));
-        Pump();
+        byte value = (byte)(down ? 1 : 0);
+        SDL_JoystickSetVirtualButton(joystick, button, value);
+        PumpUntil(() => SDL_JoystickGetButton(joystick, button) == value);
     }
 
+    /// <summary>Unplugs the pad and waits until MonoGame has let it go.</summary>
     public void Dispose()
     {
         SDL_JoystickClose(joystick);
         SDL_JoystickDetachVirtual(index);
-        Pump();
+        PumpUntil(() => !GamePad.GetState(PlayerIndex.One).IsConnected);
     }
 }

@@ -22,6 +22,9 @@ public sealed class SmashTests : IDisposable
     {
         CCDirector.sharedDirector().end();
         game.Dispose();
+        // A late finalizer of this game would close SDL objects of the next one.
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
     }
 
     static CCScene Scene => CCDirector.sharedDirector().runningScene;
