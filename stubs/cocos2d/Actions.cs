@@ -92,6 +92,7 @@ namespace cocos2d
     public class CCMoveTo : CCActionInterval
     {
         CCPoint start, end;
+        protected CCPoint delta;
 
         public static CCMoveTo actionWithDuration(float duration, CCPoint position)
         {
@@ -102,32 +103,23 @@ namespace cocos2d
         {
             base.startWithTarget(node);
             start = node.position;
-        }
-
-        public override void update(float t)
-        {
-            target.position = new CCPoint(start.x + (end.x - start.x) * t, start.y + (end.y - start.y) * t);
-        }
-    }
-
-    public class CCMoveBy : CCActionInterval
-    {
-        CCPoint start, delta;
-
-        public static CCMoveBy actionWithDuration(float duration, CCPoint position)
-        {
-            return new CCMoveBy { duration = duration, delta = new CCPoint(position.x, position.y) };
-        }
-
-        public override void startWithTarget(CCNode node)
-        {
-            base.startWithTarget(node);
-            start = node.position;
+            if (end != null)
+            {
+                delta = new CCPoint(end.x - start.x, end.y - start.y);
+            }
         }
 
         public override void update(float t)
         {
             target.position = new CCPoint(start.x + delta.x * t, start.y + delta.y * t);
+        }
+    }
+
+    public class CCMoveBy : CCMoveTo
+    {
+        public new static CCMoveBy actionWithDuration(float duration, CCPoint position)
+        {
+            return new CCMoveBy { duration = duration, delta = new CCPoint(position.x, position.y) };
         }
     }
 
@@ -474,24 +466,11 @@ namespace cocos2d
     }
 
     /// <summary>Keeps the running actions, one instance on one node at a time.</summary>
-    internal class CCActionManager
+    internal class CCActionManager : CCNodeEntries<CCActionManager.Entry>
     {
-        class Entry
+        internal class Entry : NodeEntry
         {
-            public CCNode target;
             public CCAction action;
-            public bool removed;
-        }
-
-        readonly List<Entry> entries = new List<Entry>();
-
-        void remove(Predicate<Entry> match)
-        {
-            foreach (Entry e in entries.FindAll(match))
-            {
-                e.removed = true;
-            }
-            entries.RemoveAll(match);
         }
 
         public void add(CCAction action, CCNode target)
@@ -501,29 +480,15 @@ namespace cocos2d
             entries.Add(new Entry { target = target, action = action });
         }
 
-        public void removeAll(CCNode target)
-        {
-            remove(e => e.target == target);
-        }
-
         public int count(CCNode target)
         {
             return entries.Count(e => e.target == target);
         }
 
-        public void clear()
-        {
-            remove(e => true);
-        }
-
         public void update(float dt)
         {
-            foreach (Entry e in entries.ToArray())
+            foreach (Entry e in live())
             {
-                if (e.removed || !e.target.m_bIsRunning)
-                {
-                    continue;
-                }
                 e.action.step(dt);
                 if (!e.removed && e.action.isDone())
                 {

@@ -110,26 +110,50 @@ namespace cocos2d
         }
     }
 
-    /// <summary>Calls each scheduled method with the elapsed time once its interval has passed.</summary>
-    internal class CCScheduler
+    internal class NodeEntry
     {
-        class Entry
-        {
-            public CCNode target;
-            public SEL_SCHEDULE selector;
-            public float interval, elapsed;
-            public bool removed;
-        }
+        public CCNode target;
+        public bool removed;
+    }
 
-        readonly List<Entry> entries = new List<Entry>();
+    /// <summary>Entries for nodes, walked each tick while the callbacks they make may remove any of them.</summary>
+    internal class CCNodeEntries<T> where T : NodeEntry
+    {
+        protected readonly List<T> entries = new List<T>();
 
-        void remove(System.Predicate<Entry> match)
+        protected void remove(System.Predicate<T> match)
         {
-            foreach (Entry e in entries.FindAll(match))
+            foreach (T e in entries.FindAll(match))
             {
                 e.removed = true;
             }
             entries.RemoveAll(match);
+        }
+
+        public void removeAll(CCNode target)
+        {
+            remove(e => e.target == target);
+        }
+
+        public void clear()
+        {
+            remove(e => true);
+        }
+
+        /// <summary>The entries of running nodes, each checked again when its turn comes.</summary>
+        protected IEnumerable<T> live()
+        {
+            return entries.ToArray().Where(e => !e.removed && e.target.m_bIsRunning);
+        }
+    }
+
+    /// <summary>Calls each scheduled method with the elapsed time once its interval has passed.</summary>
+    internal class CCScheduler : CCNodeEntries<CCScheduler.Entry>
+    {
+        internal class Entry : NodeEntry
+        {
+            public SEL_SCHEDULE selector;
+            public float interval, elapsed;
         }
 
         public void add(CCNode target, SEL_SCHEDULE selector, float interval)
@@ -148,24 +172,10 @@ namespace cocos2d
             remove(e => e.target == target && e.selector == selector);
         }
 
-        public void removeAll(CCNode target)
-        {
-            remove(e => e.target == target);
-        }
-
-        public void clear()
-        {
-            remove(e => true);
-        }
-
         public void update(float dt)
         {
-            foreach (Entry e in entries.ToArray())
+            foreach (Entry e in live())
             {
-                if (e.removed || !e.target.m_bIsRunning)
-                {
-                    continue;
-                }
                 e.elapsed += dt;
                 if (e.elapsed >= e.interval)
                 {
