@@ -44,11 +44,6 @@ namespace cocos2d
         {
             return HashCode.Combine(x, y);
         }
-
-        public override string ToString()
-        {
-            return "(" + x + ", " + y + ")";
-        }
     }
 
     public class CCSize

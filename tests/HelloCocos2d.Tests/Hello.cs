@@ -135,10 +135,6 @@ sealed class Hello : IDisposable
 
     public string Label(string name) => Cocos.Text(Field<CCNode>(name));
 
-    public CCSprite Child(string texture) => Scene.children.OfType<CCSprite>().LastOrDefault(s => s.Texture?.Name.EndsWith(texture) == true);
-
-    public string Res => Field<string>("resources");
-
     /// <summary>Taps a board tile inside the part of it that takes a touch.</summary>
     public void TapTile(int x, int y)
     {

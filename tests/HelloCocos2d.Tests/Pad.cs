@@ -20,7 +20,7 @@ sealed class Pad : IDisposable
     [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
     [DllImport(Sdl)] static extern byte SDL_JoystickGetButton(IntPtr joystick, int button);
 
-    public const int A = 0, B = 1, Back = 4, Start = 6;
+    public const int B = 1, Back = 4, Start = 6;
     readonly Game game;
     readonly int index;
     readonly IntPtr joystick;
