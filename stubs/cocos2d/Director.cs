@@ -4,6 +4,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 
@@ -13,7 +14,7 @@ namespace cocos2d
     {
         static readonly CCDirector shared = new CCDirector();
         readonly List<CCScene> scenes = new List<CCScene>();
-        CCSize winSize = new CCSize(800, 480);
+        GraphicsDevice device;
         internal readonly CCActionManager actionManager = new CCActionManager();
         internal readonly CCScheduler scheduler = new CCScheduler();
         internal bool isPaused;
@@ -29,12 +30,14 @@ namespace cocos2d
 
         internal CCScene runningScene => scenes.LastOrDefault();
 
-        /// <summary>The window is the game's back buffer.</summary>
+        /// <summary>The window is the game's back buffer, read as it is now; 800x480 before there is one.</summary>
         public void setOpenGLView()
         {
-            var parameters = CCApplication.sharedApplication().Game.GraphicsDevice.PresentationParameters;
-            winSize = new CCSize(parameters.BackBufferWidth, parameters.BackBufferHeight);
+            device = CCApplication.sharedApplication().Game.GraphicsDevice;
         }
+
+        CCSize winSize => device == null ? new CCSize(800, 480)
+            : new CCSize(device.PresentationParameters.BackBufferWidth, device.PresentationParameters.BackBufferHeight);
 
         public CCSize getWinSize()
         {
