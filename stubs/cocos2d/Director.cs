@@ -41,7 +41,7 @@ namespace cocos2d
 
         public CCSize getWinSize()
         {
-            return new CCSize(winSize.width, winSize.height);
+            return winSize;
         }
 
         /// <summary>Flips y against the window height: view coordinates start top-left, GL ones bottom-left.</summary>
