@@ -70,10 +70,7 @@ namespace HelloCocos2d
             // event.
             if (this.candy != null)
             {
-                if (this.candy.soundsEnabled)
-                {
-                    CCDirector.sharedDirector().resume();
-                }
+                CCDirector.sharedDirector().resume();
                 checkTrial();
 
             }

@@ -151,7 +151,7 @@ namespace HelloCocos2d
                 else if (t < 0.25f)
                     padLeftPushActive = false;
                 if (!old && padLeftPushActive)
-                    candy.keypressed((int)Vector2.Normalize(sticker).X, (int)Vector2.Normalize(sticker).Y);
+                    candy.keypressed((int)Math.Round(Vector2.Normalize(sticker).X), (int)Math.Round(Vector2.Normalize(sticker).Y));
             }
 
             // The keyboard is read even with a pad connected, so both can drive the same moves in

@@ -159,7 +159,7 @@ namespace HelloCocos2d
                 showtut = false;
                 grid = cocos2d.CCNode.node();
                 appData saved = new appData();
-                IsolatedStorageFileStream stream = storage1.OpenFile("x", FileMode.Open);
+                using IsolatedStorageFileStream stream = storage1.OpenFile("x", FileMode.Open);
                 XmlSerializer serializer = new XmlSerializer(saved.GetType());
                 saved = serializer.Deserialize(stream) as appData;
                 stream.Close();
@@ -587,6 +587,9 @@ namespace HelloCocos2d
 
         private void openHigh(cocos2d.CCObject pSender)
         {
+            // As in displayScores, the buttons stay off until cleanUpHighScores closes the panel.
+            highbutton.Enabled = false;
+            shopbutton.Enabled = false;
             highbg = cocos2d.CCSprite.spriteWithFile(resources + "highbg");
             okItemhighB = cocos2d.CCMenuItemImage.itemFromNormalImage(
                     resources + "close_shop",

@@ -187,7 +187,8 @@ namespace HelloCocos2d
             current = CCSprite.spriteWithFile(fileName);
 			
 			// Despite its name, "full" is true when at least one empty cell exists. The do-while
-			// below ends only because of that; with no empty cell the item goes to (0,0) instead.
+			// below ends only because of that; with no empty cell the item goes to (0,0) instead,
+			// with no merge preview, since that cell is occupied.
 			if(randompos){
 				bool full = false;
 				for(int i = 0; i < 6; i++){
@@ -219,7 +220,8 @@ namespace HelloCocos2d
 				
 				 // Starts the wobble preview at the random spot the same way a drag onto that tile
 				 // would.
-				 simulateMerging(x, y,currentInt);
+				 if(full)
+					 simulateMerging(x, y,currentInt);
 			}
 			
             this.addChild(current);
@@ -241,7 +243,8 @@ namespace HelloCocos2d
         /// <summary>
         /// Looks for an empty cell near (i,j). It checks the four orthogonal neighbours, then the
         /// four diagonals. If all are full, it walks into an occupied neighbour not yet visited,
-        /// diagonals first, and repeats from there. It returns null when nothing is reachable.
+        /// diagonals first, and repeats from there, trying the next neighbour when a walk finds
+        /// nothing. It returns null when nothing is reachable.
         /// </summary>
         public CCPoint findClosest(int i, int j){
             if(i > 0 && objectsN[i - 1,j] == -1){
@@ -281,39 +284,40 @@ namespace HelloCocos2d
             // pointsChecked only ever grows here. It keeps the walk from looping but also carries
             // over between calls.
             pointsChecked.Add(new CCPoint(i,j));
+            CCPoint found;
 
-            if (!pointsChecked.Contains(new CCPoint(i - 1, j - 1)) && i > 0 && j > 0 && objectsN[i - 1, j - 1] != -1)
+            if (!pointsChecked.Contains(new CCPoint(i - 1, j - 1)) && i > 0 && j > 0 && objectsN[i - 1, j - 1] != -1 && (found = findClosest(i - 1, j - 1)) != null)
             {
-                return findClosest(i - 1, j - 1);
+                return found;
             }
-            if (!pointsChecked.Contains(new CCPoint(i + 1, j + 1)) && i < 5 && j < 5 && objectsN[i + 1, j + 1] != -1)
+            if (!pointsChecked.Contains(new CCPoint(i + 1, j + 1)) && i < 5 && j < 5 && objectsN[i + 1, j + 1] != -1 && (found = findClosest(i + 1, j + 1)) != null)
             {
-                return findClosest(i + 1, j + 1);
+                return found;
             }
-            if (!pointsChecked.Contains(new CCPoint(i - 1, j + 1)) && i > 0 && j < 5 && objectsN[i - 1, j + 1] != -1)
+            if (!pointsChecked.Contains(new CCPoint(i - 1, j + 1)) && i > 0 && j < 5 && objectsN[i - 1, j + 1] != -1 && (found = findClosest(i - 1, j + 1)) != null)
             {
-                return findClosest(i - 1, j + 1);
+                return found;
             }
-            if (!pointsChecked.Contains(new CCPoint(i + 1, j - 1)) && i < 5 && j > 0 && objectsN[i + 1, j - 1] != -1)
+            if (!pointsChecked.Contains(new CCPoint(i + 1, j - 1)) && i < 5 && j > 0 && objectsN[i + 1, j - 1] != -1 && (found = findClosest(i + 1, j - 1)) != null)
             {
-                return findClosest(i + 1, j - 1);
+                return found;
             }
-            if (!pointsChecked.Contains(new CCPoint(i - 1, j)) && i > 0 && objectsN[i - 1, j] != -1)
+            if (!pointsChecked.Contains(new CCPoint(i - 1, j)) && i > 0 && objectsN[i - 1, j] != -1 && (found = findClosest(i - 1, j)) != null)
             {
-                return findClosest(i - 1, j);
+                return found;
             }
 
-            if (!pointsChecked.Contains(new CCPoint(i + 1, j)) && i < 5 && objectsN[i + 1, j] != -1)
+            if (!pointsChecked.Contains(new CCPoint(i + 1, j)) && i < 5 && objectsN[i + 1, j] != -1 && (found = findClosest(i + 1, j)) != null)
             {
-                return findClosest(i + 1, j);
+                return found;
             }
-            if (!pointsChecked.Contains(new CCPoint(i, j - 1)) && j > 0 && objectsN[i, j - 1] != -1)
+            if (!pointsChecked.Contains(new CCPoint(i, j - 1)) && j > 0 && objectsN[i, j - 1] != -1 && (found = findClosest(i, j - 1)) != null)
             {
-                return findClosest(i, j - 1);
+                return found;
             }
-            if (!pointsChecked.Contains(new CCPoint(i, j + 1)) && j < 5 && objectsN[i, j + 1] != -1)
+            if (!pointsChecked.Contains(new CCPoint(i, j + 1)) && j < 5 && objectsN[i, j + 1] != -1 && (found = findClosest(i, j + 1)) != null)
             {
-                return findClosest(i, j + 1);
+                return found;
             }
             return null;
         }
@@ -717,9 +721,9 @@ namespace HelloCocos2d
 									highlight.position = new CCPoint(tiles[i,j].position.x, tiles[i,j].position.y);
 								}else{
 									current.position = new CCPoint(p.x,p.y);
+									highlight.position = new CCPoint(-300,-300);
 								}
 								
-								highlight.position = new CCPoint(-300,-300);
 								return;
 								
 							}

@@ -278,8 +278,7 @@ namespace HelloCocos2d
                     // the row picks sound (5), high scores (4) or the shop (any row below 4).
                     if (newpoint.x > 5)
                     {
-                        currentPoint.x = 6;
-                        currentPoint = newpoint;
+                        currentPoint = new CCPoint(6, newpoint.y);
 
                         if (newpoint.y == 5)
                             soundbutton.selected();
@@ -615,12 +614,12 @@ namespace HelloCocos2d
 
         private void explodelete(int x, int y)
         {
-            // This emitter is never set to remove itself, unlike the one in explo, so it stays a
-            // child of the layer after it finishes.
+            // Like the one in explo, this emitter removes itself from the layer once it finishes.
             CCParticleSystem emitter = new CCParticleSystemQuad();
             emitter.initWithFile("lavaflow");
             emitter.IsBlendAdditive = true;
             emitter.Duration = hypnoFlight / 7;
+            emitter.IsAutoRemoveOnFinish = true;
             emitter.StartColor = new ccColor4F(1, 1, 1, 1);
             emitter.EndColor = new ccColor4F(1, 1, 1, 0.2f);
             this.addChild(emitter);

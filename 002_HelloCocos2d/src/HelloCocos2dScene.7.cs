@@ -493,7 +493,7 @@ namespace HelloCocos2d
                     {
                         ccBezierConfig bezier = new ccBezierConfig();
                         bezier.controlPoint_1 = makePoint(storage.x + (storageoffset.x * 0.7 + current.contentSize.width) * 0.333, storage.y - 0.234375f * size.height - size.height * 0.05);
-                        bezier.controlPoint_2 = makePoint((storage.x + (storageoffset.x * 0.7 + current.contentSize.width)) * 0.666, (storage.y) - 0.234375f * size.height - size.height * 0.05);
+                        bezier.controlPoint_2 = makePoint(storage.x + (storageoffset.x * 0.7 + current.contentSize.width) * 0.666, (storage.y) - 0.234375f * size.height - size.height * 0.05);
                         bezier.endPosition = makePoint(storage.x + (storageoffset.x*0.7 + current.contentSize.width), storage.y - size.height * 0.05);
                         action = CCBezierTo.actionWithDuration(1, bezier);
                     }

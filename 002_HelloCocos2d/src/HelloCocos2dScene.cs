@@ -121,11 +121,10 @@ namespace HelloCocos2d
             points += p;
             if (points >= nextP)
             {
-                // Rounds the threshold up to the next multiple of 1000, so one call pays at most
-                // 30 cash however many thresholds it crosses. For example, going from 990 to 2340
-                // points sets nextP to 3000. If points lands exactly on a multiple, such as 2000,
-                // nextP stays 2000 and the next call that adds any points pays again.
-                nextP = (int)Math.Ceiling(((double)points / 1000)) * 1000;
+                // Moves the threshold to the next multiple of 1000 above points, so one call pays
+                // at most 30 cash however many thresholds it crosses. For example, going from 990
+                // to 2340 points sets nextP to 3000, and landing exactly on 2000 sets it to 3000.
+                nextP = (points / 1000 + 1) * 1000;
                 addCash(30);
             }
             pLabel.setString(points.ToString());
@@ -213,7 +212,7 @@ namespace HelloCocos2d
                 if (shopbutton != null)
                 {
                     // The shop button is re-enabled only while no shop background is open.
-                    if (shopbg == null && !this.children.Contains(shopbg))
+                    if (shopbg == null || !this.children.Contains(shopbg))
                     {
                         shopbutton.Enabled = true;
                     }
@@ -243,7 +242,7 @@ namespace HelloCocos2d
             {
                 IsolatedStorageFile storage = storage1;
                 appData a1=new appData();
-                IsolatedStorageFileStream storageFile = storage.OpenFile("x", FileMode.Open);
+                using IsolatedStorageFileStream storageFile = storage.OpenFile("x", FileMode.Open);
                     XmlSerializer mySerializer1 = new XmlSerializer(a1.GetType());
                     a1 = mySerializer1.Deserialize(storageFile) as appData;
                 storageFile.Close();
@@ -500,8 +499,7 @@ namespace HelloCocos2d
             charproblem = CCSprite.spriteWithFile(resources + "nospecial");
             CCMenuItemImage okItem = CCMenuItemImage.itemFromNormalImage(resources + "ok_button",
                 resources + "ok_button_focused", this, cleanupSprite2);
-            // Both coordinates use the width, which places the dialog on gameoverbg's diagonal.
-            charproblem.position = new CCPoint(gameoverbg.contentSize.width / 2, gameoverbg.contentSize.width / 2);
+            charproblem.position = new CCPoint(gameoverbg.contentSize.width / 2, gameoverbg.contentSize.height / 2);
             CCMenu pCloseMenu = CCMenu.menuWithItems(okItem);
             pCloseMenu.position = makePoint(charproblem.contentSize.width / 2, charproblem.contentSize.height * 0.341 - okItem.contentSize.height / 6);
             charproblem.addChild(pCloseMenu);

@@ -37,8 +37,8 @@ public class BoardRuleTests
         Assert.Equal(-1, Hello.Cell(saved, 0, 0));
         Assert.Equal(0, saved.objectsN.Count(v => v != -1));
         Assert.Equal(10000 + 3 * 500, saved.points);
-        // 500 for the value, and 30 for each of the four additions of points that reach a new thousand.
-        Assert.Equal(cash + 500 + 4 * 30, hello.Cash);
+        // 500 for the value, and 30 for each of the two additions of points that pass a new thousand.
+        Assert.Equal(cash + 500 + 2 * 30, hello.Cash);
     }
 
     [Fact]
@@ -94,14 +94,22 @@ public class BoardRuleTests
         Assert.Equal(50 + 2 * 150, saved.points);
     }
 
+    /// <summary>Plays a board of 2s and 3s, where no piece joins another, but for the given empty cells; places a 0 on the first.</summary>
+    static (float, float) NextAfterPutting(params (int x, int y)[] empty)
+    {
+        var cells = Enumerable.Range(0, 36).Select(i => (i / 6, i % 6, (i / 6 + i % 6) % 2 == 0 ? 2 : 3))
+            .Where(c => !empty.Contains((c.Item1, c.Item2))).ToArray();
+        using Hello hello = new Hello(Hello.Save(current: 0, next: 1, cells: cells)).Play();
+        hello.Put(empty[0].x, empty[0].y);
+        CCPoint next = hello.Field<CCPoint>("currentPoint");
+        return (next.x, next.y);
+    }
+
     [Fact]
     public void TheNextPieceGoesToAFreeTileNearACrowdedCorner()
     {
-        var cells = Enumerable.Range(0, 36).Select(i => (i / 6, i % 6, (i / 6 + i % 6) % 2 == 0 ? 2 : 3))
-            .Where(c => c != (0, 0, 2) && c != (5, 5, 2) && c != (4, 4, 2)).ToArray();
-        using Hello hello = new Hello(Hello.Save(current: 0, next: 1, cells: cells)).Play();
-        hello.Put(0, 0);
-        CCPoint next = hello.Field<CCPoint>("currentPoint");
-        Assert.Contains((next.x, next.y), new[] { (5f, 5f), (4f, 4f) });
+        Assert.Contains(NextAfterPutting((0, 0), (5, 5), (4, 4)), new[] { (5f, 5f), (4f, 4f) });
+        // The first walk from (3, 1) ends in a pocket; another reaches (5, 0), nearer than the board's first free tile (0, 5).
+        Assert.Equal((5f, 0f), NextAfterPutting((3, 1), (0, 5), (5, 0)));
     }
 }

@@ -98,6 +98,15 @@ sealed class Hello : IDisposable
         Frame();
     }
 
+    /// <summary>Pushes the left stick and lets it go, a frame each.</summary>
+    public void Push(float x, float y)
+    {
+        pad.Stick(x, y);
+        Frame();
+        pad.Stick(0, 0);
+        Frame();
+    }
+
     /// <summary>Start on the pad passes the splash to the menu.</summary>
     public Hello Menu()
     {

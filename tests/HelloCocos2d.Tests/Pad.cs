@@ -19,6 +19,8 @@ sealed class Pad : IDisposable
     [DllImport(Sdl)] static extern void SDL_JoystickClose(IntPtr joystick);
     [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
     [DllImport(Sdl)] static extern byte SDL_JoystickGetButton(IntPtr joystick, int button);
+    [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
+    [DllImport(Sdl)] static extern short SDL_JoystickGetAxis(IntPtr joystick, int axis);
 
     public const int B = 1, Back = 4, Start = 6;
     readonly Game game;
@@ -57,6 +59,15 @@ sealed class Pad : IDisposable
         byte value = (byte)(down ? 1 : 0);
         SDL_JoystickSetVirtualButton(joystick, button, value);
         PumpUntil(() => SDL_JoystickGetButton(joystick, button) == value);
+    }
+
+    /// <summary>Holds the left stick at (x, y), right and up from -1 to 1; SDL's y axis points down.</summary>
+    public void Stick(float x, float y)
+    {
+        short sx = (short)(x * short.MaxValue), sy = (short)(-y * short.MaxValue);
+        SDL_JoystickSetVirtualAxis(joystick, 0, sx);
+        SDL_JoystickSetVirtualAxis(joystick, 1, sy);
+        PumpUntil(() => SDL_JoystickGetAxis(joystick, 0) == sx && SDL_JoystickGetAxis(joystick, 1) == sy);
     }
 
     /// <summary>Unplugs the pad and waits until MonoGame has let it go.</summary>

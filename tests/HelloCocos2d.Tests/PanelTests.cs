@@ -147,10 +147,11 @@ public class PanelTests
     {
         using Hello hello = new Hello(Hello.Save(best: best)).Play();
         Cocos.Tap(Item(hello, "highbutton"));
+        Cocos.Tap(Item(hello, "highbutton"));
         CCNode panel = hello.Field<CCNode>("highbg");
         Assert.Equal(shown, Cocos.Text(panel.children.OfType<CCLabelBMFont>().Single()));
         Cocos.Tap(Item(hello, "okItemhighB"));
-        Assert.DoesNotContain(panel, hello.Scene.children);
+        Assert.DoesNotContain(hello.Scene.children, c => c is CCSprite s && s.Texture?.Name.EndsWith("highbg") == true);
     }
 
     [Fact]
@@ -276,7 +277,7 @@ public class PanelTests
     }
 
     [Fact]
-    public void H16_LeavingPausesTheDirector_ComingBackResumesWithSoundsOnAndChecksTheTrial()
+    public void H16_LeavingPausesTheDirector_ComingBackResumesItEvenWithSoundsOffAndChecksTheTrial()
     {
         using Hello hello = new Hello(Hello.Save(current: 2, next: 4)).Play();
         void Window(string change) => typeof(Game).GetMethod(change, BindingFlags.NonPublic | BindingFlags.Instance)
@@ -302,6 +303,6 @@ public class PanelTests
         Cocos.Tap(Item(hello, "soundbutton"));
         Window("OnDeactivated");
         Window("OnActivated");
-        Assert.Equal(0, Moved(1));
+        Assert.True(Moved(1) > 0);
     }
 }

@@ -23,6 +23,12 @@ public class PlayTests
     [Fact]
     public void H5_PlayRestoresTheSavedGame()
     {
+        var full = Enumerable.Range(0, 36).Select(i => (i / 6, i % 6, (i / 6 + i % 6) % 2 == 0 ? 2 : 3)).ToArray();
+        using (Hello fullBoard = new Hello(Hello.Save(current: 0, next: 1, cells: full)).Play())
+        {
+            Assert.DoesNotContain(-1, fullBoard.Field<int[,]>("objectsN").Cast<int>());
+        }
+
         using Hello hello = new Hello(Hello.Save(points: 2340, cash: 500, storage: 3, current: 2, next: 4, cells: new[] { (0, 0, 1), (5, 5, 9), (2, 3, 6) })).Play();
         Assert.Equal("2340", hello.Label("pLabel"));
         Assert.InRange(hello.Cash, 500, 530);
@@ -60,5 +66,12 @@ public class PlayTests
         hello.TapTile(3, 3);
         Assert.Equal(3, Hello.Cell(Hello.Saved(), 3, 3));
         Assert.Equal(70, Hello.Saved().points);
+
+        // Right of the board is the side menu, however often it is pressed; one left comes back.
+        hello.GoTo(5, 3);
+        hello.App.keypressed(1, 0);
+        hello.App.keypressed(1, 0);
+        hello.App.keypressed(-1, 0);
+        Assert.Equal(new CCPoint(5, 3), hello.Field<CCPoint>("currentPoint"));
     }
 }

@@ -28,7 +28,7 @@ public class StartAndMenuTests
     {
         using Hello hello = new Hello().Menu();
         CCMenuItem play = hello.Field<CCMenuItem>("startbutton"), tutorial = hello.Field<CCMenuItem>("tutbutton"), about = hello.Field<CCMenuItem>("aboutbutton");
-        hello.App.keypressed(1, 0);
+        hello.Push(0.7f, 0.7f);
         Assert.True(tutorial.Selected && !play.Selected);
         hello.App.keypressed(1, 0);
         hello.App.keypressed(1, 0);
