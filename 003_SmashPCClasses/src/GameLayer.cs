@@ -484,6 +484,12 @@ namespace SmashPC.Classes
 
                 totalcount++;
 
+                // A tap during the last hand motion first ends it, so that tap's image and panel
+                // flight are not lost.
+                if (sptHand_front.numberOfRunningActions() > 0)
+                {
+                    resetBoxFront(null);
+                }
                 // The index stops at boxfrontcount (21), so the equality below holds on that tap
                 // and on any later one while the box is present.
                 if (boxfrontindex < boxfrontcount)
@@ -678,6 +684,12 @@ namespace SmashPC.Classes
             {
                 currentcount++;
                 totalcount++;
+                // A tap during the last hand motion first ends it, so that tap's image and the
+                // burst at 45 are not lost.
+                if (sptHand_monitorfront.numberOfRunningActions() > 0)
+                {
+                    resetmonitorfront(null);
+                }
                 // The cap is one above monitorfrontcount. Tap 45 fires the fragment burst in
                 // resetmonitorfront, and the next tap moves the index to 46, which matches no
                 // range there, so the burst runs once per round. The monitor-top branch treats any
@@ -769,16 +781,16 @@ namespace SmashPC.Classes
                         CCSprite pian8 = CCSprite.spriteWithFile("images/suipian3");
                         CCSprite pian9 = CCSprite.spriteWithFile("images/suipian4");
                         CCSprite pian10 = CCSprite.spriteWithFile("images/suipian6");
-                        this.addChild(pian1);
-                        this.addChild(pian2);
-                        this.addChild(pian3);
-                        this.addChild(pian4);
-                        this.addChild(pian5);
-                        this.addChild(pian6);
-                        this.addChild(pian7);
-                        this.addChild(pian8);
-                        this.addChild(pian9);
-                        this.addChild(pian10);
+                        this.addChild(pian1, 0, 45);
+                        this.addChild(pian2, 0, 45);
+                        this.addChild(pian3, 0, 45);
+                        this.addChild(pian4, 0, 45);
+                        this.addChild(pian5, 0, 45);
+                        this.addChild(pian6, 0, 45);
+                        this.addChild(pian7, 0, 45);
+                        this.addChild(pian8, 0, 45);
+                        this.addChild(pian9, 0, 45);
+                        this.addChild(pian10, 0, 45);
                         pian1.position = new CCPoint(this.iPcAddX + 225 + iBoardAddX, 257 + iPcAddY);
                         pian2.position = new CCPoint(this.iPcAddX + 221 + iBoardAddX, 215 + iPcAddY);
                         pian3.position = new CCPoint(this.iPcAddX + 248 + iBoardAddX, 188 + iPcAddY);
@@ -1312,18 +1324,18 @@ namespace SmashPC.Classes
                     CCSprite pian10 = CCSprite.spriteWithFile("images/suipian4");
                     CCSprite pian11 = CCSprite.spriteWithFile("images/suipian5");
                     CCSprite pian12 = CCSprite.spriteWithFile("images/suipian6");
-                    this.addChild(pian1);
-                    this.addChild(pian2);
-                    this.addChild(pian3);
-                    this.addChild(pian4);
-                    this.addChild(pian5);
-                    this.addChild(pian6);
-                    this.addChild(pian7);
-                    this.addChild(pian8);
-                    this.addChild(pian9);
-                    this.addChild(pian10);
-                    this.addChild(pian11);
-                    this.addChild(pian12);
+                    this.addChild(pian1, 0, 45);
+                    this.addChild(pian2, 0, 45);
+                    this.addChild(pian3, 0, 45);
+                    this.addChild(pian4, 0, 45);
+                    this.addChild(pian5, 0, 45);
+                    this.addChild(pian6, 0, 45);
+                    this.addChild(pian7, 0, 45);
+                    this.addChild(pian8, 0, 45);
+                    this.addChild(pian9, 0, 45);
+                    this.addChild(pian10, 0, 45);
+                    this.addChild(pian11, 0, 45);
+                    this.addChild(pian12, 0, 45);
                     pian1.position = new CCPoint(this.iPcAddX + 225, 227 + iPcAddY);
                     pian2.position = new CCPoint(this.iPcAddX + 221, 185 + iPcAddY);
                     pian3.position = new CCPoint(this.iPcAddX + 248, 138 + iPcAddY);
@@ -1552,8 +1564,8 @@ namespace SmashPC.Classes
 
         private void keyBoardZi_fly(float t)
         {
-            // Tick 4 returns both keys to their init positions, hides them and zeroes the counter
-            // so that the next launch starts fresh.
+            // Tick 4 returns both keys to their init positions and size, hides them and zeroes the
+            // counter so that the next launch starts fresh.
             keyboardzi_fly_index++;
             if (keyboardzi_fly_index == 1)
             {
@@ -1584,6 +1596,8 @@ namespace SmashPC.Classes
             {
                 sptKeyBoardZi1.position = new CCPoint(this.iPcAddX + iBoardAddX + 246, 54 + iPcAddY + iBoardAddY);
                 sptKeyBoardZi2.position = new CCPoint(this.iPcAddX + iBoardAddX + 295, 60 + iPcAddY + iBoardAddY);
+                sptKeyBoardZi1.scale = 1;
+                sptKeyBoardZi2.scale = 1;
                 sptKeyBoardZi1.visible = false;
                 sptKeyBoardZi2.visible = false;
                 keyboardzi_fly_index = 0;
@@ -1813,6 +1827,12 @@ namespace SmashPC.Classes
             if (sptfront != null)
             {
                 sptfront.visible = false;
+            }
+
+            // The monitor's own fragments, tagged 45, are new sprites each round, so they go.
+            while (getChildByTag(45) != null)
+            {
+                removeChildByTag(45, true);
             }
         }
 

@@ -16,8 +16,9 @@ namespace SmashPC.Classes
     private int iCurHit;
     private int iTotalHit;
     /// <summary>
-    /// Becomes true at exactly the 50th hit of a round and is cleared only by replayGame; it
-    /// selects the lower hit area and hammer spot in ccTouchesBegan.
+    /// Becomes true when the shake of the round's 50th hit, or of a later one that cut it short,
+    /// ends, and is cleared only by replayGame; it selects the lower hit area and hammer spot in
+    /// ccTouchesBegan.
     /// </summary>
     private bool blnSui; 
     private CCSprite sptTV;
@@ -268,7 +269,7 @@ namespace SmashPC.Classes
       else if (iCurHit >= 50)
       {
         //碎了一次
-        if (iCurHit == 50)
+        if (!blnSui)
         {
           SimpleAudioEngine.sharedEngine().playEffect("resource/jixiang_over");
           sptTVSui1.visible = true;
@@ -346,6 +347,15 @@ namespace SmashPC.Classes
       sptTVSui3.visible = false;      
       sptTVSui2.visible = false;
       sptTVSui1.visible = false;
+      // The pieces' falls and shakes stop, and the two that turned stand straight again.
+      sptTVSui1.stopAllActions();
+      sptTVSui2.stopAllActions();
+      sptTVSui3.stopAllActions();
+      sptTVSui4.stopAllActions();
+      sptTVSui1.rotation = 0;
+      sptTVSui4.rotation = 0;
+      // The last damage images shift the set 15 left; the intact one stands at home.
+      sptTV.position = new CCPoint(iAddX + 206, 124 + iAddY);
       sptTVSui1.position = new CCPoint(iAddX + 329, 143 + iAddY);
       sptTVSui2.position = new CCPoint(iAddX + 231, 200 + iAddY);
       sptTVSui3.position = new CCPoint(iAddX + 188, 52 + iAddY);

@@ -227,10 +227,15 @@ namespace SmashPC.Classes
             CCTextureCache.sharedTextureCache().removeTextureForKey("images/sui4");
             CCTextureCache.sharedTextureCache().removeTextureForKey("images/xsbg2");
             // With i running from 0 to 10, this removes xq0-xq10 and xxq0-xxq10. While i is 7 or
-            // less it also removes xsup0-xsup7 and enter1-enter8, because enter is offset by one.
-            // These keys match the names that SmashComputerFunc adds.
+            // less it also removes xsup0-xsup7 and enter1-enter8, because enter is offset by one,
+            // and while i is 5 or less mouse0-mouse5. These keys match the names that
+            // SmashComputerFunc adds.
             for (int i = 0; i < 11; i++)
             {
+                if (i <= 5)
+                {
+                    CCTextureCache.sharedTextureCache().removeTextureForKey("images/mouse" + i);
+                }
                 if (i <= 7)
                 {
                     StringBuilder builder1 = new StringBuilder();
@@ -296,7 +301,6 @@ namespace SmashPC.Classes
             MarketplaceSearchTask marketplaceSearchTask = new MarketplaceSearchTask();
             // Set the content type of the marketplace hub you want to launch
             marketplaceSearchTask.ContentType = MarketplaceContentType.Applications;
-            marketplaceSearchTask.ContentType = MarketplaceContentType.Music;
             // Set the search terms for the current search request
             marketplaceSearchTask.SearchTerms = "DorvaLor";
             marketplaceSearchTask.Show();

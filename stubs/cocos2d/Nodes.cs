@@ -59,6 +59,12 @@ namespace cocos2d
             }
         }
 
+        public void addChild(CCNode child, int z, int tag)
+        {
+            child.tag = tag;
+            addChild(child, z);
+        }
+
         void insert(CCNode child, int z)
         {
             child.zOrder = z;

@@ -111,10 +111,12 @@ public sealed class SmashTests : IDisposable
         Smash(FrontX, FrontY, 8);
         Assert.Equal("images/q3", Cocos.Texture(front));
         Assert.False(Cocos.Field<CCSprite>(layer, "sptBoxBan").visible);
+        // The tenth tap comes before the ninth's hand motion ends; the panel flies all the same.
         Cocos.Tap(FrontX, FrontY);
-        Cocos.Tick(game, 0.21f);
+        Cocos.Tick(game, 0.1f);
+        Cocos.Tap(FrontX, FrontY);
         Assert.True(Cocos.Field<CCSprite>(layer, "sptBoxBan").visible);
-        Smash(FrontX, FrontY, 11);
+        Smash(FrontX, FrontY, 10);
         Assert.Equal("images/q7", Cocos.Texture(front));
         Assert.True(front.position.y > 0);
         Smash(FrontX, FrontY, 1);
@@ -164,6 +166,9 @@ public sealed class SmashTests : IDisposable
         Smash(MonitorX, MonitorY, 44);
         Assert.Equal("images/xq9", Cocos.Texture(monitorFront));
         int before = layer.children.Count;
+        // The 46th tap comes before the 45th's hand motion ends; the front shatters all the same.
+        Cocos.Tap(MonitorX, MonitorY);
+        Cocos.Tick(game, 0.1f);
         Smash(MonitorX, MonitorY, 1);
         Assert.Equal("images/xq10", Cocos.Texture(monitorFront));
         Assert.Equal(before + 12, layer.children.Count);
@@ -178,6 +183,11 @@ public sealed class SmashTests : IDisposable
         Smash(MonitorTopX, MonitorTopY, 1);
         Assert.False(Cocos.Field<CCSprite>(layer, "sptMonitor").visible);
         Assert.Equal("images/xsup7", Cocos.Texture(Cocos.Field<CCSprite>(layer, "sptMonitor_up")));
+
+        // Replay clears the fragments away: none is left on screen, and no new ones pile up.
+        Cocos.Tap(Cocos.Item(layer, "images/play1"));
+        Assert.Equal(before, layer.children.Count);
+        Assert.DoesNotContain(layer.children, c => c.visible && c is CCSprite s && s.Texture?.Name.StartsWith("images/suipian") == true);
     }
 
     [Fact]
@@ -193,11 +203,12 @@ public sealed class SmashTests : IDisposable
         Smash(300, 250, 44);
         Assert.Equal("images/pingmu11", Cocos.Texture(tv));
         Assert.False(Cocos.Field<CCSprite>(layer, "sptTVSui1").visible);
+        // The 51st hit comes before the 50th's shake ends; the set shatters all the same.
+        Cocos.Tap(300, 250);
         Smash(300, 250, 1);
         Assert.Equal("images/tvsui", Cocos.Texture(tv));
         Assert.True(Cocos.Field<CCSprite>(layer, "sptTVSui1").visible);
-        Assert.Equal("50", Label(layer, "label_curcount2").getString());
-        Smash(300, 250, 1);
+        Assert.Equal("51", Label(layer, "label_curcount2").getString());
         Assert.Equal("51", Label(layer, "label_totalcount2").getString());
 
         Cocos.Tap(Cocos.Item(layer, "images/play1"));
@@ -230,7 +241,7 @@ public sealed class SmashTests : IDisposable
         {
             "MarketplaceReviewTask: the store's review page of this app",
             "EmailComposeTask: To=feedback@example.com, Subject=Crazy Smashing Computer Feedback, Body=Type here what you want to say to us.",
-            "MarketplaceSearchTask: ContentType=Music, SearchTerms=DorvaLor",
+            "MarketplaceSearchTask: ContentType=Applications, SearchTerms=DorvaLor",
         }, output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
         Assert.IsType<MenuScene>(Scene);
     }
