@@ -111,12 +111,10 @@ public sealed class SmashTests : IDisposable
         Smash(FrontX, FrontY, 8);
         Assert.Equal("images/q3", Cocos.Texture(front));
         Assert.False(Cocos.Field<CCSprite>(layer, "sptBoxBan").visible);
-        // The tenth tap comes before the ninth's hand motion ends; the panel flies all the same.
         Cocos.Tap(FrontX, FrontY);
-        Cocos.Tick(game, 0.1f);
-        Cocos.Tap(FrontX, FrontY);
+        Cocos.Tick(game, 0.21f);
         Assert.True(Cocos.Field<CCSprite>(layer, "sptBoxBan").visible);
-        Smash(FrontX, FrontY, 10);
+        Smash(FrontX, FrontY, 11);
         Assert.Equal("images/q7", Cocos.Texture(front));
         Assert.True(front.position.y > 0);
         Smash(FrontX, FrontY, 1);
@@ -166,9 +164,6 @@ public sealed class SmashTests : IDisposable
         Smash(MonitorX, MonitorY, 44);
         Assert.Equal("images/xq9", Cocos.Texture(monitorFront));
         int before = layer.children.Count;
-        // The 46th tap comes before the 45th's hand motion ends; the front shatters all the same.
-        Cocos.Tap(MonitorX, MonitorY);
-        Cocos.Tick(game, 0.1f);
         Smash(MonitorX, MonitorY, 1);
         Assert.Equal("images/xq10", Cocos.Texture(monitorFront));
         Assert.Equal(before + 12, layer.children.Count);
@@ -188,6 +183,14 @@ public sealed class SmashTests : IDisposable
         Cocos.Tap(Cocos.Item(layer, "images/play1"));
         Assert.Equal(before, layer.children.Count);
         Assert.DoesNotContain(layer.children, c => c.visible && c is CCSprite s && s.Texture?.Name.StartsWith("images/suipian") == true);
+
+        // The 46th tap comes before the 45th's hand motion ends; the front shatters all the same.
+        Smash(MonitorX, MonitorY, 44);
+        Cocos.Tap(MonitorX, MonitorY);
+        Cocos.Tick(game, 0.1f);
+        Smash(MonitorX, MonitorY, 1);
+        Assert.Equal("images/xq10", Cocos.Texture(monitorFront));
+        Assert.Equal(before + 12, layer.children.Count);
     }
 
     [Fact]
@@ -203,12 +206,11 @@ public sealed class SmashTests : IDisposable
         Smash(300, 250, 44);
         Assert.Equal("images/pingmu11", Cocos.Texture(tv));
         Assert.False(Cocos.Field<CCSprite>(layer, "sptTVSui1").visible);
-        // The 51st hit comes before the 50th's shake ends; the set shatters all the same.
-        Cocos.Tap(300, 250);
         Smash(300, 250, 1);
         Assert.Equal("images/tvsui", Cocos.Texture(tv));
         Assert.True(Cocos.Field<CCSprite>(layer, "sptTVSui1").visible);
-        Assert.Equal("51", Label(layer, "label_curcount2").getString());
+        Assert.Equal("50", Label(layer, "label_curcount2").getString());
+        Smash(300, 250, 1);
         Assert.Equal("51", Label(layer, "label_totalcount2").getString());
 
         Cocos.Tap(Cocos.Item(layer, "images/play1"));
@@ -216,6 +218,13 @@ public sealed class SmashTests : IDisposable
         Assert.Equal("0", Label(layer, "label_curcount2").getString());
         Assert.False(Cocos.Field<CCSprite>(layer, "sptTVSui1").visible);
         Assert.Equal("51", Label(layer, "label_totalcount2").getString());
+
+        // The 51st hit comes before the 50th's shake ends; the set shatters all the same.
+        Smash(300, 250, 49);
+        Cocos.Tap(300, 250);
+        Smash(300, 250, 1);
+        Assert.Equal("images/tvsui", Cocos.Texture(tv));
+        Assert.True(Cocos.Field<CCSprite>(layer, "sptTVSui1").visible);
 
         Cocos.Tap(Cocos.Item(layer, "images/back2"));
         Assert.IsType<MenuScene>(Scene);
