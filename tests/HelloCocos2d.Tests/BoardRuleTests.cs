@@ -94,12 +94,10 @@ public class BoardRuleTests
         Assert.Equal(50 + 2 * 150, saved.points);
     }
 
-    /// <summary>Plays a board of 2s and 3s, where no piece joins another, but for the given empty cells; places a 0 on the first.</summary>
+    /// <summary>Plays a checkerboard but for the given empty cells and places a 0 on the first.</summary>
     static (float, float) NextAfterPutting(params (int x, int y)[] empty)
     {
-        var cells = Enumerable.Range(0, 36).Select(i => (i / 6, i % 6, (i / 6 + i % 6) % 2 == 0 ? 2 : 3))
-            .Where(c => !empty.Contains((c.Item1, c.Item2))).ToArray();
-        using Hello hello = new Hello(Hello.Save(current: 0, next: 1, cells: cells)).Play();
+        using Hello hello = new Hello(Hello.Save(current: 0, next: 1, cells: Hello.Checkerboard(empty))).Play();
         hello.Put(empty[0].x, empty[0].y);
         CCPoint next = hello.Field<CCPoint>("currentPoint");
         return (next.x, next.y);

@@ -74,6 +74,11 @@ sealed class Hello : IDisposable
         return new AppData(points, cash, storage, current, next, best, board, cash, false);
     }
 
+    /// <summary>A board of 2s and 3s, where no piece joins another, but for the given empty cells.</summary>
+    public static (int, int, int)[] Checkerboard(params (int x, int y)[] empty) =>
+        Enumerable.Range(0, 36).Select(i => (i / 6, i % 6, (i / 6 + i % 6) % 2 == 0 ? 2 : 3))
+            .Where(c => !empty.Contains((c.Item1, c.Item2))).ToArray();
+
     public static AppData Saved()
     {
         using IsolatedStorageFileStream file = Store.OpenFile("x", FileMode.Open);

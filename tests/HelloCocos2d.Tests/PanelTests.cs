@@ -171,8 +171,7 @@ public class PanelTests
     /// <summary>A full board but for (5, 5), where no piece joins another.</summary>
     static Hello OneCellLeft()
     {
-        var cells = Enumerable.Range(0, 35).Select(i => (i / 6, i % 6, (i / 6 + i % 6) % 2 == 0 ? 2 : 3)).ToArray();
-        return new Hello(Hello.Save(cash: 100, current: 0, next: 1, cells: cells)).Play();
+        return new Hello(Hello.Save(cash: 100, current: 0, next: 1, cells: Hello.Checkerboard((5, 5)))).Play();
     }
 
     /// <summary>Types a line into the on-screen keyboard that a touch on the name opens, and waits for the game to take it.</summary>

@@ -23,8 +23,7 @@ public class PlayTests
     [Fact]
     public void H5_PlayRestoresTheSavedGame()
     {
-        var full = Enumerable.Range(0, 36).Select(i => (i / 6, i % 6, (i / 6 + i % 6) % 2 == 0 ? 2 : 3)).ToArray();
-        using (Hello fullBoard = new Hello(Hello.Save(current: 0, next: 1, cells: full)).Play())
+        using (Hello fullBoard = new Hello(Hello.Save(current: 0, next: 1, cells: Hello.Checkerboard())).Play())
         {
             Assert.DoesNotContain(-1, fullBoard.Field<int[,]>("objectsN").Cast<int>());
         }
