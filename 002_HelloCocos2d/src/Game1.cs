@@ -17,9 +17,9 @@ namespace HelloCocos2d
     public class Game1 : Microsoft.Xna.Framework.Game
     {
         KeyboardState oldState;
-        GamePadState oldX;
+        GamePadState oldPadState;
         GraphicsDeviceManager graphics;
-        AppDelegate candy;
+        AppDelegate app;
 
         public Game1()
         {
@@ -31,16 +31,14 @@ namespace HelloCocos2d
 
             // Frame rate is 30 fps
             TargetElapsedTime = TimeSpan.FromTicks(333333);
-            // The delegate must be added as a component so XNA calls it each frame; candy keeps a
-            // typed reference to it.
-            cocos2d.CCApplication ad = new AppDelegate(this, graphics);
-            candy = (AppDelegate)ad;
+            // The delegate must be added as a component so XNA calls it each frame.
+            app = new AppDelegate(this, graphics);
             Components.Add(new GamerServicesComponent(this));
-            Components.Add(ad);
+            Components.Add(app);
             Keyboard.GetState();
             // Seeds the previous pad state so a button held at launch does not count as a press on
             // the first frame.
-            oldX = GamePad.GetState(candy.currplayer);
+            oldPadState = GamePad.GetState(app.currplayer);
         }
 
         private bool padLeftPushActive;
@@ -53,22 +51,22 @@ namespace HelloCocos2d
         {
             // While the splash is up, the first connected pad to press Start becomes the
             // controlling player, and no other input is read that frame.
-            if (candy.candy.splash)
+            if (app.candy.splash)
             {
                 // Loops by enum value, which works because PlayerIndex.One through Four are
                 // consecutive.
                 for (PlayerIndex i = PlayerIndex.One; i <= PlayerIndex.Four; i++)
                 { 
-                GamePadState xx = GamePad.GetState(i);
-                if (xx.IsConnected)
+                GamePadState pad = GamePad.GetState(i);
+                if (pad.IsConnected)
                 {
-                    GamePadButtons bt = xx.Buttons;
+                    GamePadButtons bt = pad.Buttons;
                     if (bt.Start == ButtonState.Pressed)
                     {
-                        candy.currplayer = i;
-                        candy.candy.currplayer = i;
-                        candy.candy.splash = false;
-                        candy.candy.removeSplash();
+                        app.currplayer = i;
+                        app.candy.currplayer = i;
+                        app.candy.splash = false;
+                        app.candy.removeSplash();
                         // Returning here skips base.Update for this frame, like the return below.
                         return;
                     }
@@ -76,82 +74,82 @@ namespace HelloCocos2d
                 }
                 return;
             }
-            // Only the chosen player's pad is read from here on. Comparing against oldX turns held
-            // buttons into single presses.
-            GamePadState keyboardState = GamePad.GetState(candy.currplayer);
-            GamePadButtons buttons = keyboardState.Buttons;
+            // Only the chosen player's pad is read from here on. Comparing against oldPadState turns
+            // held buttons into single presses.
+            GamePadState padState = GamePad.GetState(app.currplayer);
+            GamePadButtons buttons = padState.Buttons;
             // Back or B closes the game only from the front menu with no market popup open;
             // anywhere else it steps back a screen.
-            if ((buttons.Back == ButtonState.Pressed && oldX.Buttons.Back == ButtonState.Released) 
-                || (buttons.B == ButtonState.Pressed && oldX.Buttons.B == ButtonState.Released))
+            if ((buttons.Back == ButtonState.Pressed && oldPadState.Buttons.Back == ButtonState.Released) 
+                || (buttons.B == ButtonState.Pressed && oldPadState.Buttons.B == ButtonState.Released))
             {
-                if (candy.candy.menufront)
+                if (app.candy.menufront)
                 {
-                    if (!candy.candy.marketpopupvisible())
+                    if (!app.candy.dismissMarketPopup())
                     {
                         Exit();
                     }
                 }
                 else
                 {
-                    candy.backbutton();
+                    app.backbutton();
                 }
             }
-            if (keyboardState.IsConnected)
+            if (padState.IsConnected)
             {
-                if (keyboardState.DPad.Left == ButtonState.Pressed)
+                if (padState.DPad.Left == ButtonState.Pressed)
                 {
-                    if (oldX.DPad.Left == ButtonState.Released)
+                    if (oldPadState.DPad.Left == ButtonState.Released)
                     {
-                        candy.keypressed(-1, 0);
+                        app.keypressed(-1, 0);
                     }
                 }
-                if (keyboardState.DPad.Right == ButtonState.Pressed)
+                if (padState.DPad.Right == ButtonState.Pressed)
                 {
-                    if (oldX.DPad.Right == ButtonState.Released)
+                    if (oldPadState.DPad.Right == ButtonState.Released)
                     {
-                        candy.keypressed(1, 0);
+                        app.keypressed(1, 0);
                     }
                 }
-                if (keyboardState.DPad.Up == ButtonState.Pressed)
+                if (padState.DPad.Up == ButtonState.Pressed)
                 {
-                    if (oldX.DPad.Up == ButtonState.Released)
+                    if (oldPadState.DPad.Up == ButtonState.Released)
                     {
-                        candy.keypressed(0, 1);
+                        app.keypressed(0, 1);
                     }
                 }
-                if (keyboardState.DPad.Down == ButtonState.Pressed)
+                if (padState.DPad.Down == ButtonState.Pressed)
                 {
-                    if (oldX.DPad.Down == ButtonState.Released)
+                    if (oldPadState.DPad.Down == ButtonState.Released)
                     {
-                        candy.keypressed(0, -1);
+                        app.keypressed(0, -1);
                     }
                 }
-                if (keyboardState.Buttons.X == ButtonState.Pressed)
+                if (padState.Buttons.X == ButtonState.Pressed)
                 {
-                    if (oldX.Buttons.X == ButtonState.Released)
+                    if (oldPadState.Buttons.X == ButtonState.Released)
                     {
-                        candy.keyput();
+                        app.keyput();
                     }
                 }
-                if (keyboardState.Buttons.A == ButtonState.Pressed)
+                if (padState.Buttons.A == ButtonState.Pressed)
                 {
-                    if (oldX.Buttons.A == ButtonState.Released)
+                    if (oldPadState.Buttons.A == ButtonState.Released)
                     {
-                        candy.keyput();
+                        app.keyput();
                     }
                 }
                 // Hysteresis: a push starts above 0.35 and ends below 0.25, so a stick resting
                 // near one threshold does not fire repeated moves.
-                Vector2 sticker = keyboardState.ThumbSticks.Left;
+                Vector2 stick = padState.ThumbSticks.Left;
                 bool old = padLeftPushActive;
-                var t = sticker.Length();
+                var t = stick.Length();
                 if (t > 0.35f)
                     padLeftPushActive = true;
                 else if (t < 0.25f)
                     padLeftPushActive = false;
                 if (!old && padLeftPushActive)
-                    candy.keypressed((int)Math.Round(Vector2.Normalize(sticker).X), (int)Math.Round(Vector2.Normalize(sticker).Y));
+                    app.keypressed((int)Math.Round(Vector2.Normalize(stick).X), (int)Math.Round(Vector2.Normalize(stick).Y));
             }
 
             // The keyboard is read even with a pad connected, so both can drive the same moves in
@@ -160,27 +158,27 @@ namespace HelloCocos2d
 
             if (state.IsKeyDown(Keys.Left) && !oldState.IsKeyDown(Keys.Left))
             {
-                candy.keypressed(-1, 0);
+                app.keypressed(-1, 0);
             }
             if (state.IsKeyDown(Keys.Right) && !oldState.IsKeyDown(Keys.Right))
             {
-                candy.keypressed(1, 0);
+                app.keypressed(1, 0);
             }
             if (state.IsKeyDown(Keys.Up) && !oldState.IsKeyDown(Keys.Up))
             {
-                candy.keypressed(0, 1);
+                app.keypressed(0, 1);
             }
             if (state.IsKeyDown(Keys.Down) && !oldState.IsKeyDown(Keys.Down))
             {
-                candy.keypressed(0, -1);
+                app.keypressed(0, -1);
             }
             if (state.IsKeyDown(Keys.Space) && !oldState.IsKeyDown(Keys.Space))
             {
-                candy.keyput();
+                app.keyput();
             }
             // Saved last so the next frame can detect fresh presses; skipping this would repeat a
             // move every frame while held.
-            oldX = keyboardState;
+            oldPadState = padState;
             oldState = state;
 
             base.Update(gameTime);
@@ -197,7 +195,7 @@ namespace HelloCocos2d
         }
         protected void GetMBResult(IAsyncResult userResult)
         {
-            candy.candy.openMarketNow(candy.currplayer);
+            app.candy.openMarketNow(app.currplayer);
         }
     }
 }

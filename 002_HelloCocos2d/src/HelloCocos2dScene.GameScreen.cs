@@ -18,13 +18,13 @@ namespace HelloCocos2d
         private void makeUI(int current, int next)
         {
             chocoSpot = cocos2d.CCSprite.spriteWithFile(resources + "choco-spot");
-            chocoSpot.position = makePoint(storage.x + ((double)size.height * 0.0916), storage.y - ((double)size.height * 0.071));
+            chocoSpot.position = makePoint(storage.x + (size.height * 0.0916), storage.y - (size.height * 0.071));
             this.addChild(chocoSpot);
             // -1 means nothing is held in storage, so only the empty spot is drawn.
             if (onStorage != -1)
             {
                 chocolate = cocos2d.CCSprite.spriteWithFile(resources + onStorage);
-                chocolate.position = makePoint(storage.x + ((double)size.height * 0.0916), storage.y - ((double)size.height * 0.05));
+                chocolate.position = makePoint(storage.x + (size.height * 0.0916), storage.y - (size.height * 0.05));
                 this.addChild(chocolate);
             }
             nextInt = 0;

@@ -74,7 +74,7 @@ namespace HelloCocos2d
             cansplash = true;
         }
 
-        public void removetut1(CCObject sender)
+        public void closeTutorial(CCObject sender)
         {
             tutopen = false;
             tutimage.removeFromParentAndCleanup(true);
@@ -84,7 +84,7 @@ namespace HelloCocos2d
             startbutton.selected();
         }
 
-        public void removtut(CCObject sender)
+        public void nextTutorialPage(CCObject sender)
         {
             // Past the last page there is no tutorial image left to remove, so loadtut ends the
             // tutorial instead.
@@ -97,10 +97,10 @@ namespace HelloCocos2d
         {
             playButton();
             // On page 6 the button on the page ends the tutorial and returns focus to the start
-            // button through removetut1.
+            // button through closeTutorial.
             if (tutcount == 6)
             {
-                removetut1(null);
+                closeTutorial(null);
                 return;
             }
 
@@ -111,9 +111,9 @@ namespace HelloCocos2d
 
             CCMenuItemImage nextbutton;
             if (tutcount == 6)
-                nextbutton = CCMenuItemImage.itemFromNormalImage(resources + "tut/tut_play", resources + "tut/tut_play_focus", this, removtut);
+                nextbutton = CCMenuItemImage.itemFromNormalImage(resources + "tut/tut_play", resources + "tut/tut_play_focus", this, nextTutorialPage);
             else
-                nextbutton = CCMenuItemImage.itemFromNormalImage(resources + "tut/tut_next", resources + "tut/tut_next_focus", this, removtut);
+                nextbutton = CCMenuItemImage.itemFromNormalImage(resources + "tut/tut_next", resources + "tut/tut_next_focus", this, nextTutorialPage);
             CCMenu pMenu = CCMenu.menuWithItems(nextbutton);
 
             pMenu.position = makePoint(size.width * 0.78125, size.height * 0.08984375);
@@ -146,14 +146,14 @@ namespace HelloCocos2d
             nameLabel.runAction(CCRepeatForever.actionWithAction((CCActionInterval)CCSequence.actions(scaleDown, scaleUp)));
         }
 
-        public void keypressed(int xx, int yy)
+        public void keypressed(int dx, int dy)
         {
             
             if (!gameLoaded)
             {
                 // In the main menu the cursor wraps across three items, -1 (start), 0 (tutorial)
                 // and 1 (about). Moving left from -1 gives 1, and moving right from 1 gives -1.
-                int newx = (int)menuPoint.x + xx;
+                int newx = (int)menuPoint.x + dx;
                 if (newx < -1)
                     newx = 1;
                 if (newx > 1)
@@ -181,7 +181,7 @@ namespace HelloCocos2d
                 // over, then the board. Only the first one found handles the key.
                 if (this.children.Contains(marketpr))
                 {
-                    if (xx == -1)
+                    if (dx == -1)
                     {
                         marketokitem.selected();
                         marketmitem.unselected();
@@ -197,8 +197,8 @@ namespace HelloCocos2d
 
                 if (this.children.Contains(shopbg))
                 {
-                    int newx = (int)menuPoint.x + xx;
-                    int newy = (int)menuPoint.y - yy;
+                    int newx = (int)menuPoint.x + dx;
+                    int newy = (int)menuPoint.y - dy;
                     // The shop grid is 3 columns by 2 rows. Moving above row 0 selects the close
                     // button and records y = -1.
                     if (newx < 0)
@@ -222,9 +222,9 @@ namespace HelloCocos2d
 
                 if (this.children.Contains(highbg))
                 {
-                    // The high score screen only reacts to yy == 1, which selects OK. Any other
+                    // The high score screen only reacts to dy == 1, which selects OK. Any other
                     // key is ignored.
-                    if (yy == 1)
+                    if (dy == 1)
                         okItemhighB.selected();
 
                     return;
@@ -234,7 +234,7 @@ namespace HelloCocos2d
                 {
                     // The game over screen has three rows: 0 is close, 1 is the name label (it
                     // pulses), 2 is OK.
-                    int newy = (int)menuPoint.y - yy;
+                    int newy = (int)menuPoint.y - dy;
                     if (newy < 0)
                         return;
                     if (newy > 2)
@@ -259,9 +259,9 @@ namespace HelloCocos2d
                 if (shopbutton.Enabled)
                 {
                     unselectbuttons();
-                    // The y axis is inverted because the key's yy is subtracted, so pressing up
+                    // The y axis is inverted because the key's dy is subtracted, so pressing up
                     // lowers the row index.
-                    CCPoint newpoint = new CCPoint(currentPoint.x + xx, currentPoint.y - yy);
+                    CCPoint newpoint = new CCPoint(currentPoint.x + dx, currentPoint.y - dy);
                     // Moving left of column 0 puts the cursor on the storage slot (x = -1) and
                     // hides the highlight off-screen. The later x < 0 check then returns before
                     // any tile is touched.
@@ -348,11 +348,11 @@ namespace HelloCocos2d
                     // The score for each absorbed piece grows with the square of its tier and with
                     // the size of the group. For example, three pieces of tier 2 give (2*2+1)*5*3
                     // = 75 each, so 225 in total.
-                    merged += (int)((objectsN[x, y] * objectsN[x, y] + 1) * 5 * toMerge1.Count());
+                    merged += (objectsN[x, y] * objectsN[x, y] + 1) * 5 * toMerge1.Count();
 
                     tiles[x, y].Opacity = 0;
 
-                    addPoints((int)((objectsN[x, y] * objectsN[x, y] + 1) * 5 * toMerge1.Count()));
+                    addPoints((objectsN[x, y] * objectsN[x, y] + 1) * 5 * toMerge1.Count());
                     
                     // The cell is cleared before the sprite animates away, so later board scans
                     // already see it as empty while the fade is still running.
@@ -382,7 +382,7 @@ namespace HelloCocos2d
             
             if (tutimage != null && this.children.Contains(tutimage))
             {
-                removtut(null);
+                nextTutorialPage(null);
                 return;
             }
 
@@ -450,7 +450,7 @@ namespace HelloCocos2d
 
                 if (this.children.Contains(shopproblem))
                 {
-                    cleanupSprite1(null);
+                    closeShopProblem(null);
                     return;
                 }
 

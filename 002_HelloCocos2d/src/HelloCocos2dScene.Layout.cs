@@ -41,7 +41,7 @@ namespace HelloCocos2d
             // call is carried into these positions.
             storage = makePoint((int) (trans.x + size.width * 0.02), (int) (trans.y + size.height * 0.71));
             storageoffset = new CCPoint((int) (size.height * 0.1666), (int) (size.height * 0.1666));
-            nextItemPoint = new CCPoint((int) (size.width * 0.95), (int) (size.height / (float)10.0));
+            nextItemPoint = new CCPoint((int) (size.width * 0.95), (int) (size.height / 10f));
 
             scorePos = makePoint((int) (size.width - size.height * 0.175), (int) (size.height - size.height * 0.416));
             cashPos = new CCPoint((int) (size.width - size.height * 0.1166), (int) (size.height - size.height * 0.5366));
@@ -68,7 +68,7 @@ namespace HelloCocos2d
                 currentItemPoint = makePoint(size.width * 0.91796875 - size.width * 0.03052 - 5, size.height * 0.262 + size.width * 0.03473 - size.width * 0.00526 * 2 - 5 - 5);
                 storage = makePoint((trans.x + size.width * 0.02 + size.width * 0.083157), trans.y + size.height * 0.71 - size.width * 0.02);
                 storageoffset = makePoint(size.height * 0.1666, size.height * 0.1666);
-                nextItemPoint = makePoint(size.width * 0.95 - size.width * 0.036842, size.height / (float) 10.0 + size.width * 0.0421 + size.width * 0.00526 - 20);
+                nextItemPoint = makePoint(size.width * 0.95 - size.width * 0.036842, size.height / 10f + size.width * 0.0421 + size.width * 0.00526 - 20);
 
                 scorePos = makePoint(size.width - size.height * 0.175 - 0.0221 * size.width - 5, size.height - size.height * 0.416 - 0.01894 * size.width + 5);
                 cashPos = makePoint(size.width - size.height * 0.1166 - 0.0221 * size.width - size.width * 0.004 - 5, size.height - size.height * 0.5366 - 0.0042 * size.width);
@@ -141,12 +141,12 @@ namespace HelloCocos2d
                 // position after this line, and the offset tables below, use the reduced height.
                 size = new CCSize(320, 187);
                 trans = new CCPoint(0, 26);
-                // This is assigned again at line 124 with the same value.
+                // This is assigned again two lines below with the same value.
                 storage = makePoint(trans.x + size.width * 0.02, trans.y + size.height * 0.71);
                 currentItemPoint = makePoint(size.width * 0.91796875, size.height * 0.262);
                 storage = makePoint(trans.x + size.width * 0.02, trans.y + size.height * 0.71);
                 storageoffset = makePoint(size.height * 0.1666, size.height * 0.1666);
-                nextItemPoint = makePoint(size.width * 0.95, (double) (size.height / 10));
+                nextItemPoint = makePoint(size.width * 0.95, size.height / 10);
 
                 scorePos = makePoint(size.width - size.height * 0.175, size.height - size.height * 0.416 + 1);
                 cashPos = makePoint(size.width - size.height * 0.1166, size.height - size.height * 0.5366 + 1);
@@ -196,7 +196,7 @@ namespace HelloCocos2d
                 currentItemPoint = makePoint(size.width * 0.91796875, size.height * 0.262 - 1);
                 storage = makePoint(trans.x + size.width * 0.02, trans.y + size.height * 0.71);
                 storageoffset = makePoint(size.height * 0.1666, size.height * 0.1666);
-                nextItemPoint = makePoint(size.width * 0.95, (double) (size.height / 10));
+                nextItemPoint = makePoint(size.width * 0.95, size.height / 10);
 
                 scorePos = makePoint(size.width - size.height * 0.175, size.height - size.height * 0.416);
                 cashPos = makePoint(size.width - size.height * 0.1166, size.height - size.height * 0.5366);
@@ -256,7 +256,7 @@ namespace HelloCocos2d
                 currentItemPoint = makePoint(size.width * 0.91796875, size.height * 0.262);
                 storage = makePoint(trans.x + size.width * 0.02, trans.y + size.height * 0.71);
                 storageoffset = makePoint(size.height * 0.1666, size.height * 0.1666);
-                nextItemPoint = makePoint(size.width * 0.95, (double) (size.height / 10));
+                nextItemPoint = makePoint(size.width * 0.95, size.height / 10);
 
                 scorePos = makePoint(size.width - size.height * 0.175, size.height - size.height * 0.416);
                 cashPos = makePoint(size.width - size.height * 0.1166, size.height - size.height * 0.5366);
@@ -278,7 +278,7 @@ namespace HelloCocos2d
                 currentItemPoint = makePoint(size.width * 0.91796875 - size.width * 0.03052, size.height * 0.262 + size.width * 0.03473 - size.width * 0.00526 * 2);
                 storage = makePoint((trans.x + size.width * 0.02 + size.width * 0.083157), trans.y + size.height * 0.71 - size.width * 0.02);
                 storageoffset = makePoint(size.height * 0.1666, size.height * 0.1666);
-                nextItemPoint = makePoint(size.width * 0.95 - size.width * 0.036842, size.height / (float) 10.0 + size.width * 0.0421 + size.width * 0.00526);
+                nextItemPoint = makePoint(size.width * 0.95 - size.width * 0.036842, size.height / 10f + size.width * 0.0421 + size.width * 0.00526);
 
                 scorePos = makePoint(size.width - size.height * 0.175 - 0.0221 * size.width, size.height - size.height * 0.416 - 0.01894 * size.width);
                 cashPos = makePoint(size.width - size.height * 0.1166 - 0.0221 * size.width - size.width * 0.004, size.height - size.height * 0.5366 - 0.0042 * size.width);
@@ -445,12 +445,12 @@ namespace HelloCocos2d
             pLabel.position = new CCPoint(trans.x + scorePos.x, trans.y + scorePos.y);
             cLabel.position = new CCPoint(trans.x + cashPos.x, trans.y + cashPos.y);
             // The background is the only asset that also uses the expanded subfolder.
-            CCSprite temp = CCSprite.spriteWithFile(resources + expanded + "bg");
-            temp.tag = 634;
+            CCSprite background = CCSprite.spriteWithFile(resources + expanded + "bg");
+            background.tag = 634;
             // The background is centred on the real window size, not on the reduced size, so it
             // covers the letterbox bands.
-            temp.position = new CCPoint(CCDirector.sharedDirector().getWinSize().width / 2, CCDirector.sharedDirector().getWinSize().height / 2);
-            this.addChild(temp, 0);
+            background.position = new CCPoint(CCDirector.sharedDirector().getWinSize().width / 2, CCDirector.sharedDirector().getWinSize().height / 2);
+            this.addChild(background, 0);
 
             this.addChild(pLabel);
             this.addChild(cLabel);
@@ -458,10 +458,10 @@ namespace HelloCocos2d
             actionRunned = makePoint(-10, -10);
     }
         /// <summary>
-        /// Despite its name, this removes the market popup when it is showing and turns the main
-        /// buttons back on. It returns true only if a popup was removed.
+        /// Removes the market popup when it is showing and turns the main buttons back on. It
+        /// returns true only if a popup was removed.
         /// </summary>
-        public Boolean marketpopupvisible()
+        public Boolean dismissMarketPopup()
         {
             // The Contains check stops a popup that has already been detached from being removed a
             // second time.
@@ -486,14 +486,14 @@ namespace HelloCocos2d
         {
         if (tutopen)
         {
-        // Below 2 the first tutorial closes. Otherwise tutcount drops by 2 before removtut runs,
+        // Below 2 the first tutorial closes. Otherwise tutcount drops by 2 before nextTutorialPage runs,
         // which leaves that method to work from the reduced count.
         if (tutcount < 2)
-        removetut1(null);
+        closeTutorial(null);
         else
         {
         tutcount -= 2;
-        removtut(null);
+        nextTutorialPage(null);
         }
         }
         else if (marketpr != null && this.children.Contains(marketpr))
@@ -505,7 +505,7 @@ namespace HelloCocos2d
         else if (highbg != null && this.children.Contains(highbg))
         cleanUpHighScores(null);
         else if (shopproblem != null && this.children.Contains(shopproblem))
-        cleanupSprite1(null);
+        closeShopProblem(null);
         else if (shopbg != null && this.children.Contains(shopbg))
         closeShop(null);
         else

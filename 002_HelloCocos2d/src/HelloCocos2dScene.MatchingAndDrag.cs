@@ -53,7 +53,7 @@ namespace HelloCocos2d
             highbutton.Enabled = true;
         }
 
-        private bool isSomething()
+        private bool hasAnyPiece()
         {
             for(int i = 0; i < 6; i++){
                 for (int j = 0; j < 6; j++){
@@ -66,13 +66,13 @@ namespace HelloCocos2d
 
 
         /// <summary>
-        /// c true keeps the old sprites. curren or next set to -1 means take the queued next value
-        /// or roll a new one.
+        /// keepSprites true keeps the old sprites. newCurrent or next set to -1 means take the
+        /// queued next value or roll a new one.
         /// </summary>
-        private void getNewCurrent(bool c, bool randompos, int curren, int next)
+        private void getNewCurrent(bool keepSprites, bool randompos, int newCurrent, int next)
         {
 			highlight.position = new CCPoint(-300,-300);
-            if(!c){
+            if(!keepSprites){
                 removeChild(currentItem,true);
                 removeChild(nextItem,true);
                 removeChild(current,true);
@@ -82,11 +82,11 @@ namespace HelloCocos2d
                 }
             }
 
-            if(curren == -1){
+            if(newCurrent == -1){
                 currentInt = nextInt;
             }
             else{
-                currentInt = curren;
+                currentInt = newCurrent;
             }
 
             // Roll i is 1..100, so the ranges below give out of 100: 0 → 42, 1 → 21, 10 → 4, 11 →
@@ -108,7 +108,7 @@ namespace HelloCocos2d
                 // When an 11 is already on the board, r is 1..10 and r < 5 keeps 11 only 4 times
                 // in 10; otherwise this slot gives a 0.
                 if(i >= 68 && i < 70){
-                    if(isReindeer1()){
+                    if(hasFlyingReindeer()){
                         int r = random.Next() % 10 + 1;
 
                         if(r < 5){
@@ -147,7 +147,7 @@ namespace HelloCocos2d
 
                 // Second guard for 13, with the same test as filled(), so an empty board never
                 // gets it as next.
-                if(nextInt == 13 && !isSomething()){
+                if(nextInt == 13 && !hasAnyPiece()){
                     nextInt = 0;
                 }
             }
@@ -186,15 +186,15 @@ namespace HelloCocos2d
 			
             current = CCSprite.spriteWithFile(fileName);
 			
-			// Despite its name, "full" is true when at least one empty cell exists. The do-while
-			// below ends only because of that; with no empty cell the item goes to (0,0) instead,
-			// with no merge preview, since that cell is occupied.
+			// hasEmptyCell is true when at least one empty cell exists. The do-while below ends
+			// only because of that; with no empty cell the item goes to (0,0) instead, with no
+			// merge preview, since that cell is occupied.
 			if(randompos){
-				bool full = false;
+				bool hasEmptyCell = false;
 				for(int i = 0; i < 6; i++){
 					for(int j = 0; j < 6; j++){
 						if(objectsN[i,j] == -1){
-							full = true;
+							hasEmptyCell = true;
 							break;
 						}
 					}
@@ -202,7 +202,7 @@ namespace HelloCocos2d
 				
 				int x;
 				int y;
-				if(!full){
+				if(!hasEmptyCell){
 					x = 0;
 					y = 0;
 				}
@@ -220,7 +220,7 @@ namespace HelloCocos2d
 				
 				 // Starts the wobble preview at the random spot the same way a drag onto that tile
 				 // would.
-				 if(full)
+				 if(hasEmptyCell)
 					 simulateMerging(x, y,currentInt);
 			}
 			
@@ -390,47 +390,47 @@ namespace HelloCocos2d
         private int checkCristal(int i, int j)
         {
 
-            int max = -1;
+            int bestValue = -1;
 
-            int pointMax = -1;
-            int temp = -1;
+            int bestScore = -1;
+            int score = -1;
             if (i > 0 && objectsN[i - 1, j] < 8 && objectsN[i - 1, j] != -1)
             {
-                temp = tryMatchC(i, j, objectsN[i - 1, j]);
-                if (temp > pointMax)
+                score = tryMatchC(i, j, objectsN[i - 1, j]);
+                if (score > bestScore)
                 {
-                    pointMax = temp;
-                    max = objectsN[i - 1, j];
+                    bestScore = score;
+                    bestValue = objectsN[i - 1, j];
                 }
             }
 
             if (i < 5 && objectsN[i + 1, j] < 8 && objectsN[i + 1, j] != -1)
             {
-                temp = tryMatchC(i, j, objectsN[i + 1, j]);
-                if (temp > pointMax)
+                score = tryMatchC(i, j, objectsN[i + 1, j]);
+                if (score > bestScore)
                 {
-                    pointMax = temp;
-                    max = objectsN[i + 1, j];
+                    bestScore = score;
+                    bestValue = objectsN[i + 1, j];
                 }
             }
 
             if (j > 0 && objectsN[i, j - 1] < 8 && objectsN[i, j - 1] != -1)
             {
-                temp = tryMatchC(i, j, objectsN[i, j - 1]);
-                if (temp > pointMax)
+                score = tryMatchC(i, j, objectsN[i, j - 1]);
+                if (score > bestScore)
                 {
-                    pointMax = temp;
-                    max = objectsN[i, j - 1];
+                    bestScore = score;
+                    bestValue = objectsN[i, j - 1];
                 }
             }
 
             if (j < 5 && objectsN[i, j + 1] < 8 && objectsN[i, j + 1] != -1)
             {
-                temp = tryMatchC(i, j, objectsN[i, j + 1]);
-                if (temp > pointMax)
+                score = tryMatchC(i, j, objectsN[i, j + 1]);
+                if (score > bestScore)
                 {
-                    pointMax = temp;
-                    max = objectsN[i, j + 1];
+                    bestScore = score;
+                    bestValue = objectsN[i, j + 1];
                 }
             }
 
@@ -438,7 +438,7 @@ namespace HelloCocos2d
             // real match runs.
             toMerge.Clear();
 
-            return max;
+            return bestValue;
         }
 
         
@@ -586,20 +586,20 @@ namespace HelloCocos2d
         /// the board is never really changed here.
         /// </summary>
         private void simulateMerging(int i, int j,int currentInt){
-                int curInt = -1;
+                int cristalValue = -1;
 
                 // An item 12 matches as the value checkCristal picks. If none is found it matches
                 // as 12, which tryMatch rejects.
                 if (currentInt == 12)
                 {
-                    curInt = checkCristal(i, j);
+                    cristalValue = checkCristal(i, j);
                 }
 
-                int temp = currentInt;
+                int matchValue = currentInt;
 
-                if (curInt != -1)
+                if (cristalValue != -1)
                 {
-                    temp = curInt;
+                    matchValue = cristalValue;
                 }
                 else
                 {
@@ -608,7 +608,7 @@ namespace HelloCocos2d
 			
 			
 			
-            int mergeCount = tryMatch(i,j,temp);
+            int mergeCount = tryMatch(i,j,matchValue);
             if(mergeCount >= 0){
                 for(int k=0; k < toMerge.Count();k++){
                     int x = (int)toMerge.ElementAt(k).x;
@@ -768,7 +768,7 @@ namespace HelloCocos2d
 			}
 			return false;
 		}
-        private bool isReindeer1()
+        private bool hasFlyingReindeer()
         {
             for (int i = 0; i < 6; i++)
             {
@@ -820,16 +820,15 @@ namespace HelloCocos2d
                 this.addChild(label);
             }
 
-        CCActionInterval CCFadeToSh = CCFadeTo.actionWithDuration(0.5f, 255);
-        CCActionInterval CCMoveToa = CCEaseBackIn.actionWithAction(CCMoveTo.actionWithDuration(1, new CCPoint(x , y+70)));
-        CCActionInterval CCFadeToSh1 = CCFadeTo.actionWithDuration(1, 0);
-        CCFiniteTimeAction CCCallFuncNa = CCCallFuncN.actionWithTarget(this, new SEL_CallFuncN(cleanLabel));
-			 CCFiniteTimeAction spawn;
-			spawn = CCSpawn.actions(CCMoveToa,
-                                            CCSequence.actions(CCFadeToSh1, CCCallFuncNa));
+        CCActionInterval fadeIn = CCFadeTo.actionWithDuration(0.5f, 255);
+        CCActionInterval rise = CCEaseBackIn.actionWithAction(CCMoveTo.actionWithDuration(1, new CCPoint(x , y+70)));
+        CCActionInterval fadeOut = CCFadeTo.actionWithDuration(1, 0);
+        CCFiniteTimeAction remove = CCCallFuncN.actionWithTarget(this, new SEL_CallFuncN(cleanLabel));
+			 CCFiniteTimeAction spawn = CCSpawn.actions(rise,
+                                            CCSequence.actions(fadeOut, remove));
         // Fades in over 0.5 s, then rises 70 points while fading out over 1 s, then removes itself
         // through cleanLabel.
-        label.runAction(CCSequence.actions(CCFadeToSh, spawn));
+        label.runAction(CCSequence.actions(fadeIn, spawn));
     }
 	}
 }

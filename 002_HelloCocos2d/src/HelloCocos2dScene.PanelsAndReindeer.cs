@@ -211,14 +211,14 @@ namespace HelloCocos2d
         /// Accepts ASCII letters only. char.IsLetter would also let accented and other Unicode
         /// letters through.
         /// </summary>
-        static bool IsLetter1(char c)
+        static bool IsAsciiLetter(char c)
         {
             return ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z'));
         }
         /// <summary>
-        /// Accepts ASCII digits only, for the same reason as IsLetter1.
+        /// Accepts ASCII digits only, for the same reason as IsAsciiLetter.
         /// </summary>
-        static bool IsDigit1(char c)
+        static bool IsAsciiDigit(char c)
         {
             return (c >= '0' && c <= '9');
         }
@@ -241,7 +241,7 @@ namespace HelloCocos2d
                 // occurs, and the error panel is flagged. For example, "ab c!" becomes "abc".
                 foreach (char c in s)
                 {
-                    if (!IsLetter1(c) && !IsDigit1(c))
+                    if (!IsAsciiLetter(c) && !IsAsciiDigit(c))
                     {
                         s = s.Replace(c.ToString(), string.Empty);
                         show = true;
@@ -309,8 +309,8 @@ namespace HelloCocos2d
             // nothing.
             if (nocashbg == null || !children.Contains(nocashbg))
             {
-                int currentInt = ((CCMenuItemImage)pSender).tag;
-                switch (currentInt)
+                int item = ((CCMenuItemImage)pSender).tag;
+                switch (item)
                 {
                     // The cash check comes before decCash, so a purchase never leaves cash
                     // negative.
@@ -516,26 +516,20 @@ namespace HelloCocos2d
             landingSpot.position = makePoint(tiles[x, y].position.x, tiles[x, y].position.y);
             highlightPanel.addChild(landingSpot);
 
-            int a1 = (int)(tiles[i, j].position.x);
-            int b1 = (int)(tiles[i, j].position.y);
-            int a2 = (int)(tiles[x, y].position.x);
-            int b2 = (int)(tiles[x, y].position.y);
-            // This works out to (a1, b1), the source tile position with its x and y cut to whole
-            // numbers.
-            CCPoint hh = new CCPoint(a2 - (a2 - a1), b2 - (b2 - b1));//calculates the offset
-            // The names are swapped on purpose: yy is the x change and xx is the y change. The y
-            // change then bends the arc sideways and the absolute x change lifts it.
-            int yy = (int)(tiles[x, y].position.x - tiles[i, j].position.x);
-            int xx = (int)(tiles[x, y].position.y - tiles[i, j].position.y);
+            // The source tile position, with its x and y cut to whole numbers.
+            CCPoint start = new CCPoint((int)tiles[i, j].position.x, (int)tiles[i, j].position.y);
+            // The y change bends the arc sideways and the absolute x change lifts it.
+            int dx = (int)(tiles[x, y].position.x - tiles[i, j].position.x);
+            int dy = (int)(tiles[x, y].position.y - tiles[i, j].position.y);
 
             ccBezierConfig bezier = new ccBezierConfig();
-            bezier.controlPoint_1 = makePoint(checkBoundsX(hh.x + xx / 2), checkBoundsY(hh.y + Math.Abs(yy / 2)));
-            bezier.controlPoint_2 = makePoint(checkBoundsX(hh.x + xx / 2), checkBoundsY(hh.y + Math.Abs(yy / 2)));
+            bezier.controlPoint_1 = makePoint(checkBoundsX(start.x + dy / 2), checkBoundsY(start.y + Math.Abs(dx / 2)));
+            bezier.controlPoint_2 = makePoint(checkBoundsX(start.x + dy / 2), checkBoundsY(start.y + Math.Abs(dx / 2)));
             bezier.endPosition = makePoint(tiles[x, y].position.x + objectXOffset, tiles[x, y].position.y + objectYOffset);
 
             // The tilt grows with horizontal distance. A 570-pixel move tilts 60 degrees, and it
             // is undone over the second half of the flight.
-            float rotationX = yy / 570f * 60;//calculates the angle from the horizontal delta
+            float rotationX = dx / 570f * 60;//calculates the angle from the horizontal delta
             CCActionInterval action = CCRotateBy.actionWithDuration((hypnoFlight / 2), rotationX);
             CCActionInterval action1 = CCRotateBy.actionWithDuration((hypnoFlight / 2), -rotationX);//reverses the original angle
             objects[x, y].runAction(CCSequence.actions(action, action1));
@@ -594,7 +588,7 @@ namespace HelloCocos2d
                     
                 }
             }
-            bool tr = false;//loop force
+            bool moved = false;
             // Destinations are recorded so that a reindeer moved forward in the scan is not moved
             // a second time in the same turn.
             reindeersMoved.Clear();
@@ -602,7 +596,7 @@ namespace HelloCocos2d
             {
                 for (int j = 0; j < 6; j++)
                 {
-                    if (findV(reindeersMoved, new CCPoint(i, j)) == -1)  //skip reindeers that have already been moved in this cycle
+                    if (indexOfPoint(reindeersMoved, new CCPoint(i, j)) == -1)  //skip reindeers that have already been moved in this cycle
                     {
                         if (objectsN[i, j] == 10)
                         {
@@ -614,18 +608,18 @@ namespace HelloCocos2d
                             {
                                 do
                                 {
-                                    tr = false;
+                                    moved = false;
                                     // A random direction is drawn again until it points at an
                                     // empty cell inside the grid. At most one of the four checks
                                     // can match a given v.
                                     int v = random.Next() % 4;
                                     //Determines where the reindeer can possibly move; while true, if the space is empty; if there are no empty spaces,
                                     //the reindeer will not move
-                                    if (i > 0 && v == 0 && objectsN[i - 1, j] == -1) { reindeersMoved.Add(new CCPoint(i - 1, j)); moveReindeer(i, j, i - 1, j); tr = true; }
-                                    if (i < 5 && v == 1 && objectsN[i + 1, j] == -1) { reindeersMoved.Add(new CCPoint(i + 1, j)); moveReindeer(i, j, i + 1, j); tr = true; }
-                                    if (j < 5 && v == 2 && objectsN[i, j + 1] == -1) { reindeersMoved.Add(new CCPoint(i, j + 1)); moveReindeer(i, j, i, j + 1); tr = true; }
-                                    if (j > 0 && v == 3 && objectsN[i, j - 1] == -1) { reindeersMoved.Add(new CCPoint(i, j - 1)); moveReindeer(i, j, i, j - 1); tr = true; }
-                                } while (tr != true) ;
+                                    if (i > 0 && v == 0 && objectsN[i - 1, j] == -1) { reindeersMoved.Add(new CCPoint(i - 1, j)); moveReindeer(i, j, i - 1, j); moved = true; }
+                                    if (i < 5 && v == 1 && objectsN[i + 1, j] == -1) { reindeersMoved.Add(new CCPoint(i + 1, j)); moveReindeer(i, j, i + 1, j); moved = true; }
+                                    if (j < 5 && v == 2 && objectsN[i, j + 1] == -1) { reindeersMoved.Add(new CCPoint(i, j + 1)); moveReindeer(i, j, i, j + 1); moved = true; }
+                                    if (j > 0 && v == 3 && objectsN[i, j - 1] == -1) { reindeersMoved.Add(new CCPoint(i, j - 1)); moveReindeer(i, j, i, j - 1); moved = true; }
+                                } while (!moved);
                             }
                         }
                         else if (objectsN[i, j] == 11)
@@ -634,7 +628,7 @@ namespace HelloCocos2d
                             // flying reindeer stay put then.
                             if (!isGameOver())
                             {
-                                tr = false;
+                                bool found = false;
                                 int x;
                                 int y;
                                 do
@@ -647,9 +641,9 @@ namespace HelloCocos2d
                                     
                                     if (objectsN[x, y] == -1)
                                     {
-                                        tr = true;
+                                        found = true;
                                     }
-                                } while (tr != true);
+                                } while (!found);
                                 reindeersMoved.Add(new CCPoint(x, y));
                                 moveHypnoReindeer(i, j, x, y);
                             }

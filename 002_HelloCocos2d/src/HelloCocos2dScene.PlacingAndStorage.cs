@@ -18,7 +18,7 @@ namespace HelloCocos2d
             // Set when a follow-up merge is simulated, so the final block does not stop the
             // running actions a second time.
             bool shuffle = false;
-            bool putted = false;
+            bool placed = false;
             bool merged = false;
             // The board is six by six, so the upper bounds are exclusive and tile indices run from
             // 0 to 5.
@@ -51,7 +51,7 @@ namespace HelloCocos2d
                         if (currentInt == 13 && objectsN[x, y] != -1)       /* dimond candy put it in an occupied tile  */
                         {
                             /* candy explodes, empty tile, normal new candy regeneration check */
-                            putted = true;
+                            placed = true;
 
                             // The tile is cleared before the explosion, so the board state is
                             // already empty when the reindeer move and a new candy is drawn.
@@ -207,7 +207,7 @@ namespace HelloCocos2d
                                     string tempresource = resources + currInt;
                                     objects[x, y] = CCSprite.spriteWithFile(tempresource);
                                     objects[x, y].position = new CCPoint(tiles[x, y].position.x + objectXOffset, tiles[x, y].position.y + objectYOffset);
-                                    putted = true;
+                                    placed = true;
                                     grid.addChild(objects[x, y]);
                                 }
                                 else
@@ -231,7 +231,7 @@ namespace HelloCocos2d
                                     int tx = (int)toMerge.ElementAt(0).x;
                                     int ty = (int)toMerge.ElementAt(0).y;
                                     addSleepingDeer(tx, ty);
-                                    putted = true;
+                                    placed = true;
                                 }
                                 else
                                 {
@@ -264,7 +264,7 @@ namespace HelloCocos2d
                                                     int tx = (int)toMerge.ElementAt(z).x;
                                                     int ty = (int)toMerge.ElementAt(z).y;
                                                     addSleepingDeer(tx, ty);
-                                                    putted = true;
+                                                    placed = true;
                                                 }
                                             }
                                             else if(mergedasleepingdeer)
@@ -278,7 +278,7 @@ namespace HelloCocos2d
                                                         int tx = (int)elementstomerge.ElementAt(i).x;
                                                         int ty = (int)elementstomerge.ElementAt(i).y;
                                                         addSleepingDeer(tx, ty);
-                                                        putted = true;
+                                                        placed = true;
                                                     }
                                                 }
                                                 else    /* do colored candy fusion algorithm */
@@ -365,21 +365,21 @@ namespace HelloCocos2d
 
                             // The new candy is first aimed at the nearest tile it could match.
                             // Failing that, it goes to the first free tile.
-                            CCPoint ccptemp = findClosest(x, y);
+                            CCPoint target = findClosest(x, y);
 
-                            if (ccptemp != null)
+                            if (target != null)
                             {
-                                checkX = (int)ccptemp.x;
-                                checkY = (int)ccptemp.y;
+                                checkX = (int)target.x;
+                                checkY = (int)target.y;
                             }
                             else
                             {
-                                ccptemp = getfree();
+                                target = getfree();
                                 // getfree signals no free tile with x = -1.
-                                if (ccptemp.x != -1)
+                                if (target.x != -1)
                                 {
-                                    checkX = (int)ccptemp.x;
-                                    checkY = (int)ccptemp.y;
+                                    checkX = (int)target.x;
+                                    checkY = (int)target.y;
                                 }
                             }
 
@@ -407,7 +407,7 @@ namespace HelloCocos2d
                             currentPoint = makePoint(checkX, checkY);
 
                             // Play sound
-                            if (putted)
+                            if (placed)
                             {
                                 playPut();
                             }
@@ -659,19 +659,19 @@ namespace HelloCocos2d
             /* Check end touch */
             CCPoint final = CCDirector.sharedDirector().convertToGL(touch.locationInView(touch.view()));
             // While a node tagged 309 is shown, all touches are ignored.
-            if (((CCNode)getChildByTag(309)) != null)
+            if (getChildByTag(309) != null)
             {
                 return;
             }
             /* Check if game over gamecenter @ */
-            if (shopbutton.Enabled == false && children.Contains(gameoverbg) && CCRect.CCRectIntersetsRect(gameoverbg.boundingBox(), new CCRect(final.x - 2, final.y - 2, 2, 2)) && final.y > gameoverbg.position.y - ((CCNode)(gameoverbg.getChildByTag(114))).contentSize.height / 2 && final.y < gameoverbg.position.y + ((CCNode)(gameoverbg.getChildByTag(114))).contentSize.height / 2)
+            if (shopbutton.Enabled == false && children.Contains(gameoverbg) && CCRect.CCRectIntersetsRect(gameoverbg.boundingBox(), new CCRect(final.x - 2, final.y - 2, 2, 2)) && final.y > gameoverbg.position.y - gameoverbg.getChildByTag(114).contentSize.height / 2 && final.y < gameoverbg.position.y + gameoverbg.getChildByTag(114).contentSize.height / 2)
             {
 
                 // The keyboard is only requested when no Guide dialog is open, because only one
                 // can show at a time.
                 if (!Guide.IsVisible)
                 {
-                    Guide.BeginShowKeyboardInput((PlayerIndex)currplayer, "Congratulations!", "Enter your name", "", OnEndShowKeyboardInput, null);
+                    Guide.BeginShowKeyboardInput(currplayer, "Congratulations!", "Enter your name", "", OnEndShowKeyboardInput, null);
                 }
                 shopbutton.Enabled = false;
             }

@@ -140,7 +140,7 @@ namespace HelloCocos2d
         /// creates a new CCPoint. Returns -1 when the point is absent, including when the list is
         /// empty.
         /// </summary>
-        int findV(List<CCPoint> v, CCPoint p)
+        int indexOfPoint(List<CCPoint> v, CCPoint p)
         {
             for (int i = 0; i < v.Count; i++)
             {
@@ -155,11 +155,11 @@ namespace HelloCocos2d
         /// Flood fill over the 6x6 board that collects into v every orthogonally connected cell
         /// whose objectsN value equals val. The start cell is added only when a neighbour links
         /// back to it, so the caller must seed v itself if it wants the start counted. Recursion
-        /// depth is bounded by the 36 cells, and findV stops a cell from being visited twice.
+        /// depth is bounded by the 36 cells, and indexOfPoint stops a cell from being visited twice.
         /// </summary>
         void findObjects(int x, int y, int val, List<CCPoint> v)
         {
-            if (x > 0 && findV(v, new CCPoint(x - 1, y)) == -1)
+            if (x > 0 && indexOfPoint(v, new CCPoint(x - 1, y)) == -1)
             {
                 if (objectsN[x - 1, y] == val)
                 {
@@ -167,7 +167,7 @@ namespace HelloCocos2d
                     findObjects(x - 1, y, val, v);
                 }
             }
-            if (x < 5 && findV(v, new CCPoint(x + 1, y)) == -1)
+            if (x < 5 && indexOfPoint(v, new CCPoint(x + 1, y)) == -1)
             {
                 if (objectsN[x + 1, y] == val)
                 {
@@ -175,7 +175,7 @@ namespace HelloCocos2d
                     findObjects(x + 1, y, val, v);
                 }
             }
-            if (y < 5 && findV(v, new CCPoint(x, y + 1)) == -1)
+            if (y < 5 && indexOfPoint(v, new CCPoint(x, y + 1)) == -1)
             {
                 if (objectsN[x, y + 1] == val)
                 {
@@ -183,7 +183,7 @@ namespace HelloCocos2d
                     findObjects(x, y + 1, val, v);
                 }
             }
-            if (y > 0 && findV(v, new CCPoint(x, y - 1)) == -1)
+            if (y > 0 && indexOfPoint(v, new CCPoint(x, y - 1)) == -1)
             {
                 if (objectsN[x, y - 1] == val)
                 {
@@ -454,12 +454,12 @@ namespace HelloCocos2d
             // return the scene
             return scene;
         }
-        void cleanupSprite2(CCObject sender)
+        void closeCharProblem(CCObject sender)
         {
             gameoverbg.removeChild(charproblem, true);
             playButton();
         }
-        void cleanupSprite1(CCObject sender)
+        void closeShopProblem(CCObject sender)
         {
             shopbutton.Enabled = true;
             highbutton.Enabled = true;
@@ -475,7 +475,7 @@ namespace HelloCocos2d
             shopbutton.Enabled = false;
             shopproblem = CCSprite.spriteWithFile(resources + "block");
             okItem = CCMenuItemImage.itemFromNormalImage(resources + "ok_button",
-                    resources + "ok_button_focused", this, cleanupSprite1);
+                    resources + "ok_button_focused", this, closeShopProblem);
 
             shopproblem.position = new CCPoint(trans.x + windowspos[resolution], trans.y + size.height / 2);
 
@@ -498,7 +498,7 @@ namespace HelloCocos2d
             shopbutton.Enabled = false;
             charproblem = CCSprite.spriteWithFile(resources + "nospecial");
             CCMenuItemImage okItem = CCMenuItemImage.itemFromNormalImage(resources + "ok_button",
-                resources + "ok_button_focused", this, cleanupSprite2);
+                resources + "ok_button_focused", this, closeCharProblem);
             charproblem.position = new CCPoint(gameoverbg.contentSize.width / 2, gameoverbg.contentSize.height / 2);
             CCMenu pCloseMenu = CCMenu.menuWithItems(okItem);
             pCloseMenu.position = makePoint(charproblem.contentSize.width / 2, charproblem.contentSize.height * 0.341 - okItem.contentSize.height / 6);
@@ -542,9 +542,8 @@ namespace HelloCocos2d
         /// -8 + 406.1 + trans.x and y = 22 + 708 + trans.y. With additionalClouds, the indices
         /// shift by one cell.
         /// </summary>
-        CCPoint getTilePos(int i, int j, int z)
+        CCPoint getTilePos(int i, int j, int tileSize)
         {
-            int size2 = z;
             int xoff = 0, zoff = 0;
             if (additionalClouds)
             {
@@ -566,7 +565,7 @@ namespace HelloCocos2d
                 xoff -= 8;
                 zoff += 22;
             }
-            return new CCPoint((float)(xoff + this.size.width * 0.3173 + i * ((size2) * 0.48) - j * ((size2) * 0.1198) + trans.x), (float)(zoff + this.size.height * 0.98333 - j * ((size2) * 0.48) + trans.y));
+            return new CCPoint((float)(xoff + this.size.width * 0.3173 + i * (tileSize * 0.48) - j * (tileSize * 0.1198) + trans.x), (float)(zoff + this.size.height * 0.98333 - j * (tileSize * 0.48) + trans.y));
         }
 
         void makeGrid()
@@ -735,7 +734,7 @@ namespace HelloCocos2d
         }
         CCPoint makePoint(int x, int y)
         {
-            return new CCPoint((float)x, (float)y);
+            return new CCPoint(x, y);
         }
     }
 }
