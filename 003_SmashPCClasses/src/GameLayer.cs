@@ -65,9 +65,9 @@ namespace SmashPC.Classes
         private CCAction monitorAction1;//显示器抖动1
         private CCAction monitorAction2;//显示器抖动2
         private CCAction yanAction;//猫烟循环动作
-        private CCAction maonitorUpAction;//手-显示器上动作
-        private CCAction maonitorFrontAction;//手-显示器前没有动作
-        private CCAction maonitorFrontAction2;//手-显示器前动作
+        private CCAction monitorUpAction;//手-显示器上动作
+        private CCAction monitorFrontAction;//手-显示器前没有动作
+        private CCAction monitorFrontAction2;//手-显示器前动作
         private CCAction suipianAction1;//碎片动作1
         private CCAction suipianAction2;//碎片动作2
         private CCAction suipianAction3;//碎片动作3
@@ -328,9 +328,9 @@ namespace SmashPC.Classes
             // at 100 + 631 = 731, in line with the count panel, which adds iPcAddX twice directly.
             pMenu.position = new CCPoint(this.iPcAddX, 0);
 
-            int mFontLenght = 100;
-            m_pItemPlay.position = new CCPoint(this.iPcAddX + 345 + 86 + mFontLenght, 247 + iPcAddY + 5);
-            m_pItemBack.position = new CCPoint(this.iPcAddX + 345 + 86 + mFontLenght, 197 + iPcAddY - 30);
+            int mFontLength = 100;
+            m_pItemPlay.position = new CCPoint(this.iPcAddX + 345 + 86 + mFontLength, 247 + iPcAddY + 5);
+            m_pItemBack.position = new CCPoint(this.iPcAddX + 345 + 86 + mFontLength, 197 + iPcAddY - 30);
 
             this.addChild(pMenu);
 
@@ -338,17 +338,17 @@ namespace SmashPC.Classes
 
 
             CCSprite spritecountbg = CCSprite.spriteWithFile("images/count");
-            spritecountbg.position = new CCPoint(iPcAddX * 2 + 345 + 86 + mFontLenght, 120 + iPcAddY - 10 - 70);
+            spritecountbg.position = new CCPoint(iPcAddX * 2 + 345 + 86 + mFontLength, 120 + iPcAddY - 10 - 70);
             this.addChild(spritecountbg);
 
 
             label_curcount = CCLabelTTF.labelWithString("0", "Arial", 20f);
-            label_curcount.position = new CCPoint(iPcAddX * 2 + 345 + 85 + mFontLenght, 140 + iPcAddY-10 - 60);
+            label_curcount.position = new CCPoint(iPcAddX * 2 + 345 + 85 + mFontLength, 140 + iPcAddY-10 - 60);
             label_curcount.Color = new ccColor3B(0, 0, 0);
             this.addChild(label_curcount);
 
             label_totalcount = CCLabelTTF.labelWithString("0", "Arial", 20f);
-            label_totalcount.position = new CCPoint(iPcAddX * 2 + 345 + 85 + mFontLenght, 83 + iPcAddY-10 - 90);
+            label_totalcount.position = new CCPoint(iPcAddX * 2 + 345 + 85 + mFontLength, 83 + iPcAddY-10 - 90);
             label_totalcount.Color = new ccColor3B(0, 0, 0);
             this.addChild(label_totalcount);
             // Shows the running total, which carries over replays.
@@ -1144,7 +1144,7 @@ namespace SmashPC.Classes
             // which is the same texture as the first tap's.
             sptKeyBoard.Texture = MenuScene.sptMonitorTextureArray.ElementAt<CCTexture2D>(29 + keyboardindex);
             // 切换不同的键盘图片
-            if (keyboardindex == 8){
+            if (keyboardindex == keyboardcount){
                 sptKeyBoard.runAction(CCSequence.actions(CCMoveBy.actionWithDuration(0.1f, new CCPoint(1, 1)), CCMoveBy.actionWithDuration(0.1f, new CCPoint(-1, -1))));
             }
             
@@ -1160,7 +1160,7 @@ namespace SmashPC.Classes
             sptHand_monitorfront.position = new CCPoint(this.iPcAddX + 334 + iMonitorAddX, 50 + iPcAddY + iMonitorAddY);
             sptHand_monitorfront.visible = true;
 
-            sptHand_monitorfront.runAction(maonitorFrontAction2);
+            sptHand_monitorfront.runAction(monitorFrontAction2);
         }
         private void resetmonitorfront(object sender)
         {
@@ -1307,7 +1307,7 @@ namespace SmashPC.Classes
             {
                 // Runs once per round, on tap 45. Twelve new sprites take the twelve prepared
                 // moves, one action instance each.
-                if (monitorfrontindex == 45)
+                if (monitorfrontindex == monitorfrontcount)
                 {
                     CocosDenshion.SimpleAudioEngine.sharedEngine().playEffect("resource/jixiang_over");
                     CCSprite pian1 = CCSprite.spriteWithFile("images/suipian1");
@@ -1385,7 +1385,7 @@ namespace SmashPC.Classes
             sptHand_monitorfrontNO.position = new CCPoint(this.iPcAddX + 310 + iMonitorAddX, 180 + iPcAddY + iMonitorAddY);
             sptHand_monitorfrontNO.visible = true;
 
-            sptHand_monitorfrontNO.runAction(maonitorFrontAction);
+            sptHand_monitorfrontNO.runAction(monitorFrontAction);
         }
         private void resetmonitornofront(object sender)
         {
@@ -1439,7 +1439,7 @@ namespace SmashPC.Classes
             sptHand_monitorup.position = new CCPoint(this.iPcAddX + 340 + iMonitorAddX, 345 + iPcAddY + iMonitorAddY);
             sptHand_monitorup.visible = true;
 
-            sptHand_monitorup.runAction(maonitorUpAction);
+            sptHand_monitorup.runAction(monitorUpAction);
         }
         private void resetmonitorup(object sender)
         {
@@ -1873,14 +1873,14 @@ namespace SmashPC.Classes
             animation.addFrameWithFileName("images/yan13");
             animation.addFrameWithFileName("images/yan14");
             animation.addFrameWithFileName("images/yan15");
-            CCAnimate Animate = CCAnimate.actionWithAnimation(animation);
+            CCAnimate animate = CCAnimate.actionWithAnimation(animation);
             // 15 frames at 0.1 s make a 1.5 s loop that repeats until stopped. maoyanAction stops
             // the sprite first so the same instance is not started twice.
-            yanAction = CCRepeatForever.actionWithAction((CCActionInterval)Animate);
+            yanAction = CCRepeatForever.actionWithAction(animate);
 
-            maonitorUpAction = CCSequence.actions(CCMoveBy.actionWithDuration(0.1f, new CCPoint(-34, -40)), CCMoveBy.actionWithDuration(0.1f, new CCPoint(34, 40)), CCCallFuncN.actionWithTarget(this, resetmonitorup));
-            maonitorFrontAction = CCSequence.actions(CCMoveBy.actionWithDuration(0.1f, new CCPoint(-30, -40)), CCMoveBy.actionWithDuration(0.1f, new CCPoint(30, 40)), CCCallFuncN.actionWithTarget(this, resetmonitornofront));
-            maonitorFrontAction2 = CCSequence.actions(CCMoveBy.actionWithDuration(0.1f, new CCPoint(-46, 138)), CCMoveBy.actionWithDuration(0.1f, new CCPoint(46, -138)), CCCallFuncN.actionWithTarget(this, resetmonitorfront));
+            monitorUpAction = CCSequence.actions(CCMoveBy.actionWithDuration(0.1f, new CCPoint(-34, -40)), CCMoveBy.actionWithDuration(0.1f, new CCPoint(34, 40)), CCCallFuncN.actionWithTarget(this, resetmonitorup));
+            monitorFrontAction = CCSequence.actions(CCMoveBy.actionWithDuration(0.1f, new CCPoint(-30, -40)), CCMoveBy.actionWithDuration(0.1f, new CCPoint(30, 40)), CCCallFuncN.actionWithTarget(this, resetmonitornofront));
+            monitorFrontAction2 = CCSequence.actions(CCMoveBy.actionWithDuration(0.1f, new CCPoint(-46, 138)), CCMoveBy.actionWithDuration(0.1f, new CCPoint(46, -138)), CCCallFuncN.actionWithTarget(this, resetmonitorfront));
             mouseAction = CCSequence.actions(CCMoveBy.actionWithDuration(0.1f, new CCPoint(-2, 25)), CCMoveBy.actionWithDuration(0.1f, new CCPoint(2, -25)), CCCallFuncN.actionWithTarget(this, resetmouse));
             keyboardAction = CCSequence.actions(CCMoveBy.actionWithDuration(0.1f, new CCPoint(-1, 40)), CCMoveBy.actionWithDuration(0.1f, new CCPoint(1, -40)), CCCallFuncN.actionWithTarget(this, resetkeyboard));
 

@@ -88,8 +88,8 @@ namespace SmashPC.Classes
         this,
         backGame
       );
-      var mneu = CCMenu.menuWithItems(pPlay, pBack);
-      mneu.position = new CCPoint(0, 0);
+      var menu = CCMenu.menuWithItems(pPlay, pBack);
+      menu.position = new CCPoint(0, 0);
       var xMoveRight = 150;
       pPlay.position = new CCPoint(
         iAddX + 431 + xMoveRight,
@@ -99,7 +99,7 @@ namespace SmashPC.Classes
         iAddX + 431 + xMoveRight,
         150 + iAddY - 20 + 20
       );
-      this.addChild(mneu);
+      this.addChild(menu);
 
       var spheji = CCSprite.spriteWithFile("images/count");
       spheji.position = new CCPoint(

@@ -48,7 +48,7 @@ namespace SmashPC.Classes
             // The background is added with the default z order, and the menu is added at z 1, so
             // the menu always draws on top of it.
             CCLayerColor backgroundLayer = CCLayerColor.layerWithColor(new ccColor4B(0x00, 0x00, 0x00, 0xff));
-                    this.addChild((CCNode)backgroundLayer);
+                    this.addChild(backgroundLayer);
             // These shared lists are replaced with new, empty ones whenever a MenuLayer is built.
             // Anything still holding the old lists will not see later additions.
             MenuScene.sptTextureArray = new List<CCTexture2D>();
@@ -278,7 +278,7 @@ namespace SmashPC.Classes
             // The scene is pushed, not replaced, so the menu stays underneath it and can be
             // returned to.
             GameTVScene gameTVScene = new GameTVScene();
-            CCDirector.sharedDirector().pushScene((CCScene)gameTVScene);
+            CCDirector.sharedDirector().pushScene(gameTVScene);
          }
 
         /// <summary>
