@@ -358,13 +358,10 @@ namespace HelloCocos2d
                             int checkX = -1;
                             int checkY = -1;
 
-                            /* REDESING
-                             * CHECK IF THERE ARE TILES WITH THE SAME NUMBER, IF SO PICK THE NEAREST ONE, IF NOT
-                             * PICK THE FIRST EMPTY ONE */
                             pointsChecked = new List<CCPoint>();    /* reset checked points */
 
-                            // The new candy is first aimed at the nearest tile it could match.
-                            // Failing that, it goes to the first free tile.
+                            // The new candy goes to the nearest free tile around the one just
+                            // played. Failing that, it goes to the first free tile.
                             CCPoint target = findClosest(x, y);
 
                             if (target != null)

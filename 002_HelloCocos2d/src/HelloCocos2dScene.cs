@@ -17,7 +17,7 @@ namespace HelloCocos2d
         int personalBest;
         CCSprite tutimage;
         int tutcount;
-        CCMenuItemImage spllashsc;
+        CCMenuItemImage splashItem;
         CCMenu pMenuSplash;
         bool cansplash;
         List<CCPoint> pointsChecked;
